@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty persistent singleton.
+/// </summary>
+public class AchievementManager : CustomUnitySingletonPersistent<AchievementManager> {
+
+    
+}

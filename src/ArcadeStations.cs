@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so only its presence on an object matters.
+/// </summary>
+public class ArcadeStations : MonoBehaviour
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+
+/// <summary>
+/// Empty marker component.
+/// </summary>
+public class ButtonState : MonoBehaviour {
+    
+}

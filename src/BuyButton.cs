@@ -1,0 +1,9 @@
+using UnityEngine.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Empty marker component.
+/// </summary>
+public class BuyButton : MonoBehaviour	{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour comes from BaseUIButtonScript.
+/// </summary>
+public class RepairBtn : BaseUIButtonScript
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine.SocialPlatforms;
+using UnityEngine;
+
+public class StateButton : MonoBehaviour
+{
+}
