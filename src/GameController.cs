@@ -24,6 +24,16 @@ public class GameController : CustomUnitySingleton<GameController>
 	{
 			mUpdate ();
 	}
+	void Update(){
+		// Hands this frame's controls to the bus being driven.
+		if(GameHud.hasInstance && GameHud.Instance.player != null){
+		EVP.VehicleController vehicle = GameHud.Instance.player.GetComponent<EVP.VehicleController> ();
+		vehicle.steerInput = steer;
+		vehicle.throttleInput = throttle;
+		vehicle.brakeInput = brake;
+		vehicle.handbrakeInput = handBrake;
+		}
+	}
 	public void mUpdate(){
 		// Control visibility changes only once the persistent data manager exists.
 		if(CustomUnitySingletonPersistent<BaseDataManager>.hasInstance){

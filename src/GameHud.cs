@@ -135,7 +135,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 
 	public void ShowInterstitial () {
 		if (!dataManager.persistentObject.isFirstSession) {
-			CustomUnitySingletonPersistent<WelbeVelManager>.Instance.showownad ();
+			CustomUnitySingletonPersistent<ZenmerexGamesManager>.Instance.showownad ();
 		}
 		else {
 			PersistentLocalSingleton<GlobalAdManager>.Instance.showInterstitial (0, "game_to_garage");
@@ -498,6 +498,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 		currentState = ParkingState.Init;
 		CustomUnitySingleton<UserInterface>.Instance.changeScreen (ScreenName.Titlescreen, null, () => {
 			gameContainer.SetActive (false);
+			CustomUnitySingleton<NewMinimap>.Instance.DestroyAll ();
 			CustomUnitySingleton<EnvironmentManager>.Instance.ResetMap ();
 			CustomUnitySingleton<LevelContainer>.Instance.DeactivateAllLevels ();
 		});
@@ -543,6 +544,8 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 		cameraCycles.SetCamera ();
 		Utils.SetActive (boardButton, false);
 		currentLevel.initialize ();
+		CustomUnitySingleton<NewMinimap>.Instance.DestroyAll ();
+		CustomUnitySingleton<NewMinimap>.Instance.InitMinimap ();
 		CustomUnitySingleton<EnvironmentManager>.Instance.ResetMap ();
 		if (gameStatus != null) {
 			gameStatus.ResetConsole ();

@@ -13,7 +13,7 @@ public class MapBlip : MonoBehaviour
     public float Minscale = 1;
     public bool KeepInBounds = true;
 
-    RectTransform MyRectTransform;
+    internal RectTransform MyRectTransform;
     public NewMinimap map;
 
     void Start()

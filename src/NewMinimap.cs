@@ -41,17 +41,17 @@ public class NewMinimap : CustomUnitySingleton<NewMinimap> {
 				}
 				
 				if (!LockScale) { 
-                    playerBlip.GetComponent<Blip>().MyRectTransform.localScale = new Vector3(zoomLvl, zoomLvl, 1);
+                    playerBlip.GetComponent<MapBlip>().MyRectTransform.localScale = new Vector3(zoomLvl, zoomLvl, 1);
 				}
 
 				if (!LockRotation) { 
-                    playerBlip.GetComponent<Blip>().MyRectTransform.localEulerAngles = TransformRotation(player.eulerAngles);
+                    playerBlip.GetComponent<MapBlip>().MyRectTransform.localEulerAngles = TransformRotation(player.eulerAngles);
 					// Map axes are rebuilt from the player's right and forward so the map turns
 					// with the player.
 					xRotation = new Vector2(player.right.x, -player.right.z);
 					yRotation = new Vector2(-player.forward.x, player.forward.z);
 				}
-                playerBlip.GetComponent<Blip>().MyRectTransform.localPosition = pos;
+                playerBlip.GetComponent<MapBlip>().MyRectTransform.localPosition = pos;
 			} 
 	        else
 	        {
@@ -72,11 +72,11 @@ public class NewMinimap : CustomUnitySingleton<NewMinimap> {
 			        }
 			
 			        if (!LockScale) { 
-                        busStationBlips[i].GetComponent<Blip>().MyRectTransform.localScale = new Vector3(zoomLvl, zoomLvl, 1);
+                        busStationBlips[i].GetComponent<MapBlip>().MyRectTransform.localScale = new Vector3(zoomLvl, zoomLvl, 1);
 			        }
 
 			        if (!LockRotation) { 
-                        busStationBlips[i].GetComponent<Blip>().MyRectTransform.localEulerAngles = TransformRotation(GameHud.Instance.currentLevel.busStations[i].transform.eulerAngles);
+                        busStationBlips[i].GetComponent<MapBlip>().MyRectTransform.localEulerAngles = TransformRotation(GameHud.Instance.currentLevel.busStations[i].transform.eulerAngles);
 			        }
 			        busStationBlips[i].GetComponent<RectTransform>().localPosition = posBus[i];
 		        }
@@ -178,13 +178,14 @@ public class NewMinimap : CustomUnitySingleton<NewMinimap> {
             {
                 busStationBlips[i] = Instantiate(busStationBlip) as Transform;
                 busStationBlips[i].transform.SetParent(gameObject.transform, false);
-                busStationBlips[i].GetComponent<Blip>().MyRectTransform = busStationBlips[i].GetComponent<RectTransform>();
-                busStationBlips[i].GetComponent<Blip>().target = GameHud.Instance.currentLevel.busStations[i].transform;
+                busStationBlips[i].GetComponent<MapBlip>().MyRectTransform = busStationBlips[i].GetComponent<RectTransform>();
+                busStationBlips[i].GetComponent<MapBlip>().target = GameHud.Instance.currentLevel.busStations[i].transform;
             }
 
             playerBlip = Instantiate(mainBlip) as Transform;
             playerBlip.transform.SetParent(gameObject.transform, false);
-            playerBlip.GetComponent<Blip>().MyRectTransform = playerBlip.GetComponent<RectTransform>();
+            playerBlip.GetComponent<MapBlip>().MyRectTransform = playerBlip.GetComponent<RectTransform>();
+            playerBlip.GetComponent<MapBlip>().target = GameHud.Instance.player.transform;
 
             isInit = true;
         }

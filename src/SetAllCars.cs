@@ -21,6 +21,7 @@ public class SetAllCars : MonoBehaviour
 
     #region FindCarResources
     internal LoadCarResourcesAsset CarResources { get; set; }
+    [ContextMenu("GetResources")]
     public void FindScriptableObject()
     {
         // Loads from a Resources folder. The result is null when no asset of this type is named
@@ -36,6 +37,7 @@ public class SetAllCars : MonoBehaviour
     /// Order matters: copies are cloned from the template, and the gather step only sees objects
     /// that already exist under this object.
     /// </summary>
+    [ContextMenu("InstantiateCars")]
     private void CreateCars()
     {
         InstantiateTemplateCar(() => 
@@ -132,6 +134,7 @@ public class SetAllCars : MonoBehaviour
 
     #region DeleteCars
 
+    [ContextMenu("DeleteAllCars")]
     public void DeleteAllCars()
     {
         DeleteCars(gameObject);
@@ -151,6 +154,7 @@ public class SetAllCars : MonoBehaviour
     #endregion
 
     #region SetCars
+    [ContextMenu("SetCars")]
     private void SetCars()
     {
         AdjustCarStats();
@@ -160,6 +164,7 @@ public class SetAllCars : MonoBehaviour
     /// <summary>
     /// This only acts on RiggCar components gathered by FindCars, so a gather must run first.
     /// </summary>
+    [ContextMenu("RiggAllCars")]
     private void RiggAllCars()
     {
         foreach (RiggCar car in carRigging)

@@ -1,0 +1,34 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Flip-book animation on a UI Image.
+/// </summary>
+public class FramesAnimationUI : MonoBehaviour
+{
+    public Sprite[] frames;
+    public Image image;
+    public float frameRate = 12;
+
+    public void play(bool show, Action onDone)
+    {
+        if (show) gameObject.SetActive(true);
+        StartCoroutine(playFrames(onDone));
+    }
+
+    IEnumerator playFrames(Action onDone)
+    {
+        if (image == null) image = GetComponent<Image>();
+        if (frames == null || frames.Length == 0)
+            yield return null;
+        else
+            foreach (Sprite frame in frames)
+            {
+                if (image != null) image.sprite = frame;
+                yield return new WaitForSeconds(1f / frameRate);
+            }
+        if (onDone != null) onDone();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class GameManager
+{
+    public static bool isMobilePlatform { get { return Application.isMobilePlatform; } }
+}

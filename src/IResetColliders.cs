@@ -1,0 +1,4 @@
+public interface IResetColliders
+{
+    void ResetColliders();
+}

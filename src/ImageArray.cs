@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows one of its sprites on an Image.
+/// </summary>
+public class ImageArray : MonoBehaviour
+{
+    public Sprite[] sprites;
+    public Image image;
+
+    int _index;
+
+    public int index
+    {
+        get { return _index; }
+        set
+        {
+            _index = value;
+            if (image == null) image = GetComponent<Image>();
+            if (image != null && sprites != null && value >= 0 && value < sprites.Length)
+                image.sprite = sprites[value];
+        }
+    }
+}

@@ -1,0 +1,1 @@
+public enum ScreenName { Titlescreen, Garage, Game }
