@@ -96,6 +96,7 @@ public static partial class Scenes
             ms.map = map.AddComponent<ImageArray>();
             ms.map.image = map.GetComponent<Image>();
             ms.map.sprites = Arr(4, k => Spr("MapImage" + (k + 1)));
+            ms.map.index = i;   // each map shows its own image, as the scene holds it
             return map;
         });
         ls.levelsObject = Obj("Levels", career.transform);

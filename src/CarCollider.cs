@@ -107,6 +107,7 @@ public class CarCollider : MonoBehaviour {
 			// isParking latches true and is only cleared after the station is awarded and left.
 			if (angularDif < MAX_VELOCITY_TO_PARK && !isParking && velocityValid) {
 				isParking = true;
+				GameHud.Instance.currentLevel.isParking = true;
 			}
 			GameHud.Instance.closeToPark (isParking);
 		

@@ -37,7 +37,7 @@ public class NotificationHandler : MonoBehaviour
 
     /// <summary>
     /// Calls made while one is showing are ignored until the 2-second timer ends. The callback runs
-    /// only when accepted, and currentGameType is cached here for the light and station handlers.
+    /// only when accepted, and currentGameType is cached here for the light handler.
     /// </summary>
     public void ShowNotification(System.Action callback = null)
     {
@@ -103,7 +103,7 @@ public class NotificationHandler : MonoBehaviour
     {
         if (game.currentLevel.currentSpotIndex > 0)
         {
-            SetNotification(true, game.currentLevel.currentSpot.passengers.leavingPassengers * stationRewards[(int)currentGameType], " Reward for Passengers");
+            SetNotification(true, game.currentLevel.currentSpot.passengers.leavingPassengers * stationRewards[(int)dataManager.currentGameType], " Reward for Passengers");
         }
 
         switch (dataManager.currentGameType)

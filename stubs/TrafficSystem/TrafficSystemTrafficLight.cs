@@ -1,4 +1,6 @@
-// Stand-in for the traffic-light asset: a light that cycles green, yellow, red and tells whoever enters its trigger.
+// Stand-in for the traffic-light asset: a light that cycles green, yellow, red and tells whoever enters its trigger
+// (and, at each change, whoever is still inside it, so a car held at red hears the green).
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TrafficSystemTrafficLight : MonoBehaviour
@@ -8,6 +10,7 @@ public class TrafficSystemTrafficLight : MonoBehaviour
     public Status m_status = Status.GREEN;
     public float greenTime = 10f, yellowTime = 3f, redTime = 10f;
     float timer;
+    readonly List<Collider> inside = new List<Collider>();
 
     void Awake()
     {
@@ -23,9 +26,19 @@ public class TrafficSystemTrafficLight : MonoBehaviour
         if (timer < limit) return;
         timer -= limit;
         m_status = m_status == Status.GREEN ? Status.YELLOW : m_status == Status.YELLOW ? Status.RED : Status.GREEN;
+        inside.RemoveAll(c => c == null || !c.gameObject.activeInHierarchy);
+        foreach (var c in inside.ToArray()) Tell(c);
     }
 
     void OnTriggerEnter(Collider other)
+    {
+        inside.Add(other);
+        Tell(other);
+    }
+
+    void OnTriggerExit(Collider other) { inside.Remove(other); }
+
+    void Tell(Collider other)
     {
         other.gameObject.SendMessage("ProcessHasEnteredTrafficLightTrigger", this, SendMessageOptions.DontRequireReceiver);
         var rb = other.attachedRigidbody;

@@ -454,8 +454,9 @@ public static class Input
     public static int touchCount => 0;
     internal static void BeginFrame()
     {
-        cur = new HashSet<KeyCode>(held); cur.UnionWith(pressed); pressed.Clear();
-        down = new HashSet<KeyCode>(cur.Except(prev)); up = new HashSet<KeyCode>(prev.Except(cur));
+        // A key pressed by the host is a fresh press even right after a press in the frame before.
+        cur = new HashSet<KeyCode>(held); cur.UnionWith(pressed);
+        down = new HashSet<KeyCode>(cur.Except(prev)); down.UnionWith(pressed); pressed.Clear(); up = new HashSet<KeyCode>(prev.Except(cur));
     }
     internal static void EndFrame() => prev = new HashSet<KeyCode>(cur);
     internal static void Reset() { axes.Clear(); held.Clear(); pressed.Clear(); cur.Clear(); prev.Clear(); down.Clear(); up.Clear(); }
