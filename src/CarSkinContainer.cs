@@ -20,6 +20,7 @@ public class CarSkinContainer : MonoBehaviour {
 	void Awake () {
 		// The saved car index must be within cars, or this throws.
 		currentSkin = cars [DataManager.Instance.persistentObject.currentCar];
+		currentSkin.GetComponent<CarSkinMaterial> ().setMaterial (DataManager.Instance.persistentObject.currentColor [DataManager.Instance.persistentObject.currentCar]);
 		// Exactly one skin, the saved one, stays active.
 		for (int i = 0; i < cars.Length; i++) {
 			if (i == DataManager.Instance.persistentObject.currentCar) {
