@@ -37,5 +37,5 @@ public class AnalyticsManager : PersistentLocalSingleton<AnalyticsManager>
 
 public class ZenmerexGamesManager : CustomUnitySingletonPersistent<ZenmerexGamesManager>
 {
-    public void showownad() { Debug.Log("House ad: Zenmerex Games"); }
+    public void showownad() { Debug.Log("House ad shown"); }
 }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 public sealed class GameObject : Object
 {
@@ -14,12 +14,7 @@ public sealed class GameObject : Object
     internal readonly List<Component> components = new List<Component>();
     internal bool persistent, self = true;
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name) : this(name, false) { }
-    public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
-    {
-        foreach (var t in components) if (t != typeof(Transform) && t != typeof(RectTransform)) AddComponent(t);
-    }
     internal GameObject(string name, bool rect)
     {
         this.name = name;
@@ -31,7 +26,6 @@ public sealed class GameObject : Object
     public GameObject gameObject => this;
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
-    public bool isStatic { get; set; }
     public bool activeSelf => self;
     public bool activeInHierarchy
     {
@@ -102,8 +96,6 @@ public sealed class GameObject : Object
 
     public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
     public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }
-    public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-    public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
     public T GetComponentInChildren<T>(bool includeInactive = false) { foreach (var c in Tree(includeInactive)) if (c is T t) return t; return default; }
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().ToArray();
     public T GetComponentInParent<T>(bool includeInactive = false)
@@ -112,8 +104,6 @@ public sealed class GameObject : Object
         return default;
     }
 
-    public void SendMessage(string methodName) => Dispatch(methodName, null, 0);
-    public void SendMessage(string methodName, object value) => Dispatch(methodName, value, 1);
     public void SendMessage(string methodName, SendMessageOptions options) => Dispatch(methodName, null, 0);
     public void SendMessage(string methodName, object value, SendMessageOptions options) => Dispatch(methodName, value, 1);
     internal void Dispatch(string name, object value, int argc)
@@ -122,8 +112,6 @@ public sealed class GameObject : Object
         foreach (var c in components.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) Host.Send(mb, name, value, argc);
     }
 
-    public static GameObject Find(string name) => Host.Find(name);
-    public static GameObject FindWithTag(string tag) => Host.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag);
 }
 
 public class Component : Object
@@ -133,19 +121,11 @@ public class Component : Object
     public GameObject gameObject => go;
     public Transform transform => go?.transform;
     public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-    public string tag { get => go.tag; set => go.tag = value; }
     public bool CompareTag(string tag) => go.CompareTag(tag);
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type type) => go.GetComponent(type);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
-    public Component[] GetComponents(Type type) => go.GetComponents(type);
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-    public void SendMessage(string methodName) => go.SendMessage(methodName);
-    public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-    public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 }
 
 public class Behaviour : Component
@@ -164,7 +144,6 @@ public class MonoBehaviour : Behaviour
     internal bool awoken, on, started, inLive, hasRoutines;
     Msg[] frames;
     internal Msg[] Frames => frames ?? (frames = Msg.Frame(GetType()));
-    public bool useGUILayout { get; set; } = true;
 
     public static void print(object message) => Debug.Log(message);
 
@@ -195,8 +174,5 @@ public class MonoBehaviour : Behaviour
     }
 
     void Stop(Func<Coroutine, bool> match) { foreach (var c in Host.routines) if (c.owner == this && match(c)) c.done = true; }
-    public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-    public void StopCoroutine(IEnumerator routine) => Stop(c => c.root == routine);
-    public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
     public void StopAllCoroutines() { Stop(c => true); hasRoutines = false; }
 }

@@ -14,7 +14,6 @@ public static class Application
     static string dataPath;
     public static bool isEditor => false;
     public static bool isWebPlayer => false;
-    public static bool isPlaying => true;
     public static bool isMobilePlatform { get; set; }
     public static string identifier { get; set; } = "com.example.busgame";
     public static string persistentDataPath
@@ -31,8 +30,6 @@ public static class Screen
 {
     public static int width { get; set; } = 1280;
     public static int height { get; set; } = 720;
-    public static float dpi { get; set; } = 96;
-    public static int sleepTimeout { get; set; }
 }
 
 // GUI.Button is true during the frame after the host clicked its label.
@@ -42,7 +39,6 @@ public static class GUI
     internal static readonly HashSet<string> clicks = new HashSet<string>();
     static HashSet<string> now = new HashSet<string>();
     public static bool Button(Rect position, string text) { labels.Add(text); return now.Remove(text); }
-    public static void Label(Rect position, string text) { }
     internal static void BeginFrame() { now = new HashSet<string>(clicks); clicks.Clear(); labels = new List<string>(); }
     internal static void EndFrame() { lastLabels = labels; now.Clear(); }
     internal static void Reset() { labels = new List<string>(); lastLabels = new List<string>(); clicks.Clear(); now.Clear(); }
@@ -56,12 +52,8 @@ public static class Debug
         if (Host.Echo) Console.WriteLine(line);
     }
     public static void Log(object message) => Add(message?.ToString() ?? "Null");
-    public static void Log(object message, Object context) => Log(message);
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     public static void LogWarning(object message) => Add("Warning: " + (message?.ToString() ?? "Null"));
-    public static void LogWarning(object message, Object context) => LogWarning(message);
     public static void LogError(object message) => Add("Error: " + (message?.ToString() ?? "Null"));
-    public static void LogError(object message, Object context) => LogError(message);
     public static void LogException(Exception exception)
     {
         Host.ExceptionCount++;
@@ -69,14 +61,12 @@ public static class Debug
         Add("Exception: " + exception.GetType().Name + ": " + exception.Message + (at != null ? " (" + at + ")" : ""));
         if (Host.Echo) Console.Error.WriteLine(exception);
     }
-    public static void LogException(Exception exception, Object context) => LogException(exception);
 }
 
 // A registered asset, else a text file Resources/<path>[.json|.txt] next to the library, as a TextAsset.
 public static class Resources
 {
     public static Object Load(string path) => Load(path, typeof(Object));
-    public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
     public static Object Load(string path, Type systemTypeInstance)
     {
         if (Host.assets.TryGetValue(path, out var a)) return a && systemTypeInstance.IsInstanceOfType(a) ? a : null;
@@ -111,21 +101,14 @@ public static class JsonUtility
         }
     }
     static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Fields(), ObjectCreationHandling = ObjectCreationHandling.Replace };
-    public static string ToJson(object obj, bool prettyPrint = false) => obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
     public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
-    public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, settings);
-    public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, settings);
 }
 
 public class PropertyAttribute : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height) { } }
 [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-[AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }
 [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 public sealed class ContextMenu : Attribute
 {
@@ -138,19 +121,14 @@ public sealed class RequireComponent : Attribute
 {
     public Type m_Type0, m_Type1, m_Type2;
     public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 }
 
 public class Texture : Object
 {
-    public int width { get; set; } = 1;
-    public int height { get; set; } = 1;
 }
 
 public class Texture2D : Texture
 {
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
     public Texture2D(string name) { this.name = name; }
 }
 
@@ -158,7 +136,6 @@ public class Sprite : Object
 {
     public Texture2D texture { get; private set; }
     public Rect rect { get; private set; }
-    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name ?? "" };
     public static Sprite Create(string name) => new Sprite { name = name, texture = new Texture2D(name), rect = new Rect(0, 0, 1, 1) };
 }
 
@@ -168,7 +145,6 @@ public class Material : Object
 {
     readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
     readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-    public Material() { }
     public Material(string name) { this.name = name; }
     public Material(Material source)
     {
@@ -177,7 +153,6 @@ public class Material : Object
         colors = new Dictionary<string, Color>(source.colors);
     }
     public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-    public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
     public void SetTexture(string name, Texture value) => textures[name] = value;
     public Texture GetTexture(string name) => textures.TryGetValue(name, out var t) ? t : null;
     public void SetColor(string name, Color value) => colors[name] = value;
@@ -187,7 +162,6 @@ public class Material : Object
 public class Renderer : Component
 {
     Material shared, own;
-    public bool enabled { get; set; } = true;
     public Material sharedMaterial { get => shared; set => shared = value; }
     // The first read makes a copy that belongs to this renderer, as Unity does.
     public Material material
@@ -210,23 +184,17 @@ public class ParticleSystem : Component
     public bool enableEmission { get; set; } = true;
     public bool isPlaying { get; private set; } = true;
     public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) p.isPlaying = true; }
-    public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) p.isPlaying = false; }
     IEnumerable<ParticleSystem> All(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 }
 
 public class Animator : Behaviour
 {
     readonly Dictionary<string, object> values = new Dictionary<string, object>();
-    public float speed { get; set; } = 1;
-    T Get<T>(string n) => values.TryGetValue(n, out var v) && v is T t ? t : default;
     public void SetBool(string name, bool value) => values[name] = value;
-    public bool GetBool(string name) => Get<bool>(name);
 }
 
 public class AudioListener : Behaviour
 {
-    public static float volume { get; set; } = 1;
-    public static bool pause { get; set; }
 }
 
 public static class RenderSettings

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine;
 
-public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+public enum HideFlags { HideInHierarchy = 1 }
 
 public class Object
 {
@@ -20,7 +20,6 @@ public class Object
 
     public virtual string name { get => nm; set => nm = value; }
     public HideFlags hideFlags { get; set; }
-    public int GetInstanceID() => id;
     public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
     public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
     public override int GetHashCode() => id;
@@ -37,14 +36,7 @@ public class Object
         Host.toDestroy.Add(obj);
     }
 
-    public static void Destroy(Object obj, float t)
-    {
-        if (t <= 0) Destroy(obj);
-        else if (!Dead(obj)) Host.timed.Add(new KeyValuePair<Object, double>(obj, Time.t + t));
-    }
-
     public static void DestroyImmediate(Object obj) { DestroyNow(obj, true); Host.Compact(); }
-    public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 
     public static void DontDestroyOnLoad(Object target)
     {
@@ -100,10 +92,6 @@ public class Object
     // ---- Instantiate ----
 
     public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-    public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Clone(original, parent, instantiateInWorldSpace, null, null);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
 
     static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
     {
@@ -225,9 +213,7 @@ public class ScriptableObject : Object
 
 public class TextAsset : Object
 {
-    public TextAsset() { }
     public TextAsset(string text) { this.text = text; }
     public string text { get; internal set; } = "";
-    public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     public override string ToString() => text;
 }

@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-[Flags] public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
 public class Collider : Component
 {
@@ -14,7 +12,6 @@ public class Collider : Component
     public bool enabled { get; set; } = true;
     public bool isTrigger { get; set; }
     public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-    public Bounds bounds => WorldBounds();
     internal virtual Bounds LocalBox => new Bounds(Vector3.zero, Vector3.one);
     internal Bounds WorldBounds()
     {
@@ -38,41 +35,18 @@ public class BoxCollider : Collider
     internal override Bounds LocalBox => new Bounds(center, size);
 }
 
-// Wheel colliders hold their settings only; they take no part in the overlap step.
+// Wheel colliders take no part in the overlap step.
 public class WheelCollider : Collider
 {
-    public Vector3 center { get; set; }
-    public float radius { get; set; } = 0.5f;
-    public float suspensionDistance { get; set; } = 0.3f;
-    public float motorTorque { get; set; }
-    public float brakeTorque { get; set; }
-    public float steerAngle { get; set; }
-    public bool isGrounded => false;
-    public void GetWorldPose(out Vector3 pos, out Quaternion quat) { pos = transform.position; quat = transform.rotation; }
 }
 
 public class Rigidbody : Component
 {
     public Vector3 velocity { get; set; }
-    public Vector3 angularVelocity { get; set; }
     public bool isKinematic { get; set; }
     public bool useGravity { get; set; } = true;
     public bool detectCollisions { get; set; } = true;
     public float mass { get; set; } = 1;
-    public float drag { get; set; }
-    public float angularDrag { get; set; } = 0.05f;
-    public Vector3 centerOfMass { get; set; }
-    public RigidbodyConstraints constraints { get; set; }
-    public Vector3 position { get => transform.position; set => transform.position = value; }
-    public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-    public void MovePosition(Vector3 p) => transform.position = p;
-    public void MoveRotation(Quaternion r) => transform.rotation = r;
-    public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-    {
-        if (isKinematic) return;
-        var dt = Time.fixedDeltaTime;
-        velocity += mode == ForceMode.Force ? force / mass * dt : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
-    }
 }
 
 public struct ContactPoint
@@ -81,20 +55,15 @@ public struct ContactPoint
     public Vector3 normal { get; internal set; }
     public Collider thisCollider { get; internal set; }
     public Collider otherCollider { get; internal set; }
-    public float separation { get; internal set; }
 }
 
 public class Collision
 {
     public Vector3 relativeVelocity { get; internal set; }
-    public Vector3 impulse { get; internal set; }
     public Rigidbody rigidbody { get; internal set; }
     public Collider collider { get; internal set; }
     public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-    public Transform transform => gameObject.transform;
     public ContactPoint[] contacts { get; internal set; }
-    public int contactCount => contacts.Length;
-    public ContactPoint GetContact(int index) => contacts[index];
 }
 
 public static class Physics
@@ -103,7 +72,6 @@ public static class Physics
     static readonly List<Collider> colliders = new List<Collider>();
     static readonly Dictionary<long, Pair> pairs = new Dictionary<long, Pair>();
     static int stamp;
-    public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
     internal static void Register(Component c) { if (c is Collider k) colliders.Add(k); }
     internal static void Reset() { colliders.Clear(); pairs.Clear(); }

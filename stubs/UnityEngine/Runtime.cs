@@ -58,7 +58,6 @@ public static class Host
     internal static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
     internal static readonly List<Coroutine> routines = new List<Coroutine>();
     internal static readonly List<Object> toDestroy = new List<Object>();
-    internal static readonly List<KeyValuePair<Object, double>> timed = new List<KeyValuePair<Object, double>>();
     internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
     internal static readonly SortedDictionary<int, KeyValuePair<string, Action>> scenes = new SortedDictionary<int, KeyValuePair<string, Action>>();
     internal static Scene active = new Scene(-1, "");
@@ -211,7 +210,7 @@ public static class Host
     {
         Resetting?.Invoke();
         foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-        objects.Clear(); live.Clear(); routines.Clear(); toDestroy.Clear(); timed.Clear(); assets.Clear();
+        objects.Clear(); live.Clear(); routines.Clear(); toDestroy.Clear(); assets.Clear();
         Physics.Reset(); Input.Reset(); GUI.Reset(); Time.Reset();
         Log.Clear(); ExceptionCount = 0; HasQuit = false; pendingLoad = -1; building = 0; held = null;
         active = new Scene(-1, "");
@@ -351,8 +350,6 @@ public static class Host
 
     static void EndOfFrame()
     {
-        for (int i = 0; i < timed.Count; i++)
-            if (Time.t >= timed[i].Value - 1e-5) { Object.Destroy(timed[i].Key); timed.RemoveAt(i--); }
         while (toDestroy.Count > 0)
         {
             var arr = toDestroy.ToArray();
@@ -382,7 +379,6 @@ public static class Host
         toDestroy.RemoveAll(o => o.destroyed);
         var s = scenes[index];
         active = new Scene(index, s.Key);
-        Time.levelStart = Time.t;
         building++;
         try { s.Value?.Invoke(); }
         catch (Exception e) { Debug.LogException(e); }
@@ -417,54 +413,39 @@ public sealed class WaitForSeconds : YieldInstruction
     public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }
 
-public sealed class WaitForEndOfFrame : YieldInstruction { }
-public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 public static class Time
 {
-    internal static double t, ut, levelStart;
+    internal static double t;
     static float dt = 0.02f, udt = 0.02f, scale = 1;
     public static float deltaTime => dt;
-    public static float fixedDeltaTime { get => dt; set { } }
     public static float unscaledDeltaTime => udt;
     public static float time => (float)t;
-    public static float unscaledTime => (float)ut;
-    public static float realtimeSinceStartup => (float)ut;
-    public static float timeSinceLevelLoad => (float)(t - levelStart);
     public static int frameCount { get; private set; }
     public static float timeScale { get => scale; set => scale = Math.Max(0, value); }
-    internal static void BeginFrame() { udt = Host.FrameTime; dt = udt * scale; t += dt; ut += udt; frameCount++; }
-    internal static void Reset() { t = ut = levelStart = 0; scale = 1; dt = udt = Host.FrameTime; frameCount = 0; }
+    internal static void BeginFrame() { udt = Host.FrameTime; dt = udt * scale; t += dt; frameCount++; }
+    internal static void Reset() { t = 0; scale = 1; dt = udt = Host.FrameTime; frameCount = 0; }
 }
 
 public static class Input
 {
     internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
     internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
-    static HashSet<KeyCode> cur = new HashSet<KeyCode>(), prev = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+    static HashSet<KeyCode> cur = new HashSet<KeyCode>(), prev = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
-    public static float GetAxisRaw(string axisName) => GetAxis(axisName);
     public static bool GetKey(KeyCode key) => cur.Contains(key);
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-    public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-    public static bool GetMouseButton(int button) => false;
-    public static bool anyKeyDown => down.Count > 0;
-    public static Vector3 mousePosition => Vector3.zero;
-    public static Vector3 acceleration => Vector3.zero;
-    public static int touchCount => 0;
     internal static void BeginFrame()
     {
         // A key pressed by the host is a fresh press even right after a press in the frame before.
         cur = new HashSet<KeyCode>(held); cur.UnionWith(pressed);
-        down = new HashSet<KeyCode>(cur.Except(prev)); down.UnionWith(pressed); pressed.Clear(); up = new HashSet<KeyCode>(prev.Except(cur));
+        down = new HashSet<KeyCode>(cur.Except(prev)); down.UnionWith(pressed); pressed.Clear();
     }
     internal static void EndFrame() => prev = new HashSet<KeyCode>(cur);
-    internal static void Reset() { axes.Clear(); held.Clear(); pressed.Clear(); cur.Clear(); prev.Clear(); down.Clear(); up.Clear(); }
+    internal static void Reset() { axes.Clear(); held.Clear(); pressed.Clear(); cur.Clear(); prev.Clear(); down.Clear(); }
 }
 
 public enum KeyCode
 {
-    None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3,
-    A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    UpArrow = 273, DownArrow, RightArrow, LeftArrow, RightShift = 303, LeftShift
+    Escape = 27, Space = 32
 }

@@ -6,20 +6,13 @@ namespace UnityEngine.SceneManagement
         internal Scene(int index, string name) { buildIndex = index; this.name = name; }
         public int buildIndex { get; }
         public string name { get; }
-        public bool isLoaded => buildIndex >= 0;
-        public bool IsValid() => buildIndex >= 0;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
-        public static int sceneCountInBuildSettings => Host.scenes.Count;
         public static Scene GetActiveScene() => Host.active;
         public static void LoadScene(int sceneBuildIndex) => Host.RequestLoad(sceneBuildIndex, sceneBuildIndex.ToString());
         public static void LoadScene(string sceneName) => Host.RequestLoad(Host.SceneIndex(sceneName), sceneName);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(sceneName);
     }
 }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum Space { World, Self }
+public enum Space { Self = 1 }
 
 public class Transform : Component, IEnumerable
 {
@@ -59,22 +59,12 @@ public class Transform : Component, IEnumerable
         }
         return t;
     }
-    public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.par) if (ReferenceEquals(t, p)) return true; return false; }
-    public int GetSiblingIndex() => par == null ? 0 : par.children.IndexOf(this);
-    public void SetAsLastSibling() { if (par != null) { par.children.Remove(this); par.children.Add(this); } }
 
     public Vector3 TransformPoint(Vector3 p) { var r = lp + lr * Vector3.Scale(ls, p); return par == null ? r : par.TransformPoint(r); }
     public Vector3 InverseTransformPoint(Vector3 p) { var l = par == null ? p : par.InverseTransformPoint(p); return Div(Quaternion.Inverse(lr) * (l - lp), ls); }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-    public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-    public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(eulers), relativeTo);
-    public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
     public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
     void Turn(Quaternion q, Space s) { if (s == Space.Self) lr = lr * q; else rotation = q * rotation; }
-    public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-    public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
     {
@@ -102,12 +92,9 @@ public class Transform : Component, IEnumerable
 
 public class RectTransform : Transform
 {
-    public enum Axis { Horizontal, Vertical }
     public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
     public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
     public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
     public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-    public Vector2 anchoredPosition { get => new Vector2(lp.x, lp.y); set => lp = new Vector3(value.x, value.y, lp.z); }
     public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-    public void SetSizeWithCurrentAnchors(Axis axis, float size) => sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     // Persistent listeners are the ones a scene wires; RemoveAllListeners only drops the run-time ones.
     [Serializable]
@@ -17,8 +16,6 @@ namespace UnityEngine.Events
     {
         internal List<Delegate> persistent = new List<Delegate>(), runtime = new List<Delegate>();
         public void RemoveAllListeners() => runtime.Clear();
-        public int GetPersistentEventCount() => persistent.Count;
-        public int GetRuntimeEventCount() => runtime.Count;
         protected Delegate[] Calls() => persistent.Concat(runtime).Where(d => !(d.Target is Object o) || o).ToArray();
         internal UnityEventBase CloneFor(IDictionary<Object, Object> map)
         {
@@ -33,7 +30,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => runtime.Add(call);
-        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
         public void Invoke() { foreach (var d in Calls()) ((UnityAction)d)(); }
     }
@@ -42,9 +38,7 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
-        public void AddPersistentListener(UnityAction call) => persistent.Add(call);
         public void Invoke(T0 arg0) { foreach (var d in Calls()) if (d is UnityAction<T0> f) f(arg0); else ((UnityAction)d)(); }
     }
 }
@@ -53,7 +47,6 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() => isActiveAndEnabled;
     }
 
     // current is set when an EventSystem wakes or is enabled, and stays while it is disabled (Host clicks check enabled).
@@ -61,10 +54,6 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem cur;
         public static EventSystem current { get => cur ? cur : null; set => cur = value; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
         void Awake() { if (!cur) cur = this; }
         void OnEnable() { cur = this; }
         void OnDestroy() { if (ReferenceEquals(cur, this)) cur = null; }
@@ -73,20 +62,15 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() => used = true;
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
         public bool dragging { get; set; }
-        public InputButton button { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
     }
@@ -94,7 +78,6 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -102,20 +85,10 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public bool pixelPerfect { get; set; }
-        public float scaleFactor { get; set; } = 1;
     }
-
-    public class Font : Object { }
 }
 
 namespace UnityEngine.UI
@@ -123,51 +96,25 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
-        public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => color = targetColor;
-        public virtual void SetAllDirty() { }
-        public virtual void SetNativeSize() { }
     }
 
-    public abstract class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
-        public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public float lineSpacing { get; set; } = 1;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => over ?? sprite; set => over = value; }
-        Sprite over;
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-        public float fillAmount { get; set; } = 1;
-        public int fillOrigin { get; set; }
-        public bool fillClockwise { get; set; } = true;
-        public bool preserveAspect { get; set; }
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
         public bool IsInteractable() => interactable && isActiveAndEnabled;
-        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable
@@ -183,7 +130,6 @@ namespace UnityEngine.UI
         public Graphic graphic { get; set; }
         bool on;
         public bool isOn { get => on; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
         {
             if (on == value) return;
@@ -202,8 +148,6 @@ namespace UnityEngine.UI
         public bool wholeNumbers { get; set; }
         float v;
         public float value { get => v; set => Set(value, true); }
-        public float normalizedValue { get => Mathf.InverseLerp(minValue, maxValue, v); set => this.value = Mathf.Lerp(minValue, maxValue, value); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
         void Set(float x, bool notify)
         {
             x = Mathf.Clamp(x, minValue, maxValue);
@@ -216,12 +160,5 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-        public ScaleMode uiScaleMode { get; set; }
-        public ScreenMatchMode screenMatchMode { get; set; }
-        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public float matchWidthOrHeight { get; set; }
-        public float scaleFactor { get; set; } = 1;
     }
 }
