@@ -22,16 +22,7 @@ public class BaseDataManager : CustomUnitySingletonPersistent<BaseDataManager>
     {
         persistentObject = null;
         if (File.Exists(savePath))
-        {
-            try
-            {
-                persistentObject = JsonConvert.DeserializeObject<PersistentObjectData>(File.ReadAllText(savePath));
-            }
-            catch (System.Exception ex)
-            {
-                Debug.LogWarning("Saved data could not be read: " + ex.Message);
-            }
-        }
+            persistentObject = JsonConvert.DeserializeObject<PersistentObjectData>(File.ReadAllText(savePath));
         if (persistentObject == null)
             persistentObject = new PersistentObjectData();
         else

@@ -20,15 +20,11 @@ public class FramesAnimationUI : MonoBehaviour
 
     IEnumerator playFrames(Action onDone)
     {
-        if (image == null) image = GetComponent<Image>();
-        if (frames == null || frames.Length == 0)
-            yield return null;
-        else
-            foreach (Sprite frame in frames)
-            {
-                if (image != null) image.sprite = frame;
-                yield return new WaitForSeconds(1f / frameRate);
-            }
+        foreach (Sprite frame in frames)
+        {
+            image.sprite = frame;
+            yield return new WaitForSeconds(1f / frameRate);
+        }
         if (onDone != null) onDone();
     }
 }

@@ -17,9 +17,7 @@ public class ImageArray : MonoBehaviour
         set
         {
             _index = value;
-            if (image == null) image = GetComponent<Image>();
-            if (image != null && sprites != null && value >= 0 && value < sprites.Length)
-                image.sprite = sprites[value];
+            image.sprite = sprites[value];
         }
     }
 }

@@ -7,27 +7,17 @@ public class ProcessAllTraffic : MonoBehaviour
 {
     public void ReactivateAllCars()
     {
-        reactivate(transform);
-    }
-
-    void reactivate(Transform parent)
-    {
-        foreach (Transform child in parent)
+        foreach (SWS.splineMove car in GetComponentsInChildren<SWS.splineMove>(true))
         {
-            SWS.splineMove car = child.GetComponent<SWS.splineMove>();
-            if (car != null)
+            car.gameObject.SetActive(true);
+            car.ResetToStart();
+            Rigidbody body = car.GetComponent<Rigidbody>();
+            if (body != null)
             {
-                car.gameObject.SetActive(true);
-                car.ResetToStart();
-                Rigidbody body = car.GetComponent<Rigidbody>();
-                if (body != null)
-                {
-                    body.isKinematic = true;
-                    body.useGravity = false;
-                }
-                car.StartMove();
+                body.isKinematic = true;
+                body.useGravity = false;
             }
-            reactivate(child);
+            car.StartMove();
         }
     }
 }

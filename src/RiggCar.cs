@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class RiggCar : FindComponent
 {
-    void Awake()
-    {
-        if (collidersList == null) collidersList = new List<WheelCollider>();
-    }
-
     public void SetVehicleController()
     {
         GetComponent<EVP.VehicleController>().SetWheels(collidersList.ToArray());

@@ -36,12 +36,8 @@ public class TransitionAnim : MonoBehaviour
     {
         if (direction == 0) return;
         alpha = Mathf.Clamp01(alpha + direction * Time.unscaledDeltaTime / duration);
-        if (image == null) image = GetComponent<Image>();
-        if (image != null)
-        {
-            Color c = image.color;
-            image.color = new Color(c.r, c.g, c.b, alpha);
-        }
+        Color c = image.color;
+        image.color = new Color(c.r, c.g, c.b, alpha);
         if (direction == 1 && alpha >= 1)
         {
             direction = uncoverWhenCovered ? -1 : 0;

@@ -7,11 +7,8 @@ namespace SWS
     {
         public Transform[] waypoints = new Transform[0];
         public float speed = 5f;
-        public bool onStart;   // start moving in Start, as the asset's "move on start" option
         int next;
         bool moving, paused;
-
-        void Start() { if (onStart) StartMove(); }
 
         // Starts the path from its first waypoint.
         public void StartMove()

@@ -1,4 +1,4 @@
-// Stand-in for the traffic-light asset: a light that cycles green, yellow, red and tells whoever enters its trigger
+// Stand-in for the traffic-light asset: a light that cycles green, yellow, red and tells whoever enters its trigger collider
 // (and, at each change, whoever is still inside it, so a car held at red hears the green).
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,13 +11,6 @@ public class TrafficSystemTrafficLight : MonoBehaviour
     public float greenTime = 10f, yellowTime = 3f, redTime = 10f;
     float timer;
     readonly List<Collider> inside = new List<Collider>();
-
-    void Awake()
-    {
-        var c = GetComponent<Collider>();
-        if (c == null) c = gameObject.AddComponent<BoxCollider>();
-        c.isTrigger = true;
-    }
 
     void Update()
     {
@@ -41,8 +34,5 @@ public class TrafficSystemTrafficLight : MonoBehaviour
     void Tell(Collider other)
     {
         other.gameObject.SendMessage("ProcessHasEnteredTrafficLightTrigger", this, SendMessageOptions.DontRequireReceiver);
-        var rb = other.attachedRigidbody;
-        if (rb != null && rb.gameObject != other.gameObject)
-            rb.gameObject.SendMessage("ProcessHasEnteredTrafficLightTrigger", this, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -52,7 +52,6 @@ public static class Host
     public static bool HasQuit { get; internal set; }
     public static List<string> Log { get; } = new List<string>();
     public static IEnumerable<GameObject> AllObjects => objects.Where(g => !g.destroyed).ToArray();
-    public static bool Building => building > 0;
 
     internal static readonly List<GameObject> objects = new List<GameObject>();
     internal static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
