@@ -126,7 +126,7 @@ public static partial class Scenes
             var inside = Obj("Inside", bus.transform, new Vector3(0, 0.5f, 0));
             bc.passengersObjects = Arr(10, k => Obj("BusPassenger" + (k + 1), inside.transform, typeof(Animator)));
             bc.staticPassengers = Obj("SeatedPassengers", bus.transform);
-            bc.lights = Obj("Lights", bus.transform);
+            bc.lights = Obj("HeadLights", bus.transform);
             bc.lights.SetActive(false);
             bc.rain = Obj("Rain", bus.transform, typeof(ParticleSystem));
             bus.AddComponent<CarCollider>();

@@ -127,11 +127,11 @@ public static partial class Scenes
         st.musicToggle = Tgl("MusicToggle", settings.transform);
         st.soundToggle = Tgl("SoundToggle", settings.transform);
         st.positionToggles = new[] { Tgl("SteerLeft", settings.transform), Tgl("SteerRight", settings.transform) };
-        // The two position toggles form a group: switching one on switches the other off.
+        // The two position toggles form a group: switching one on switches the other off; the one on stays on.
         for (int i = 0; i < 2; i++)
         {
             Toggle me = st.positionToggles[i], other = st.positionToggles[1 - i];
-            me.onValueChanged.AddPersistentListener(v => { if (v) other.isOn = false; });
+            me.onValueChanged.AddPersistentListener(v => { if (v) other.isOn = false; else if (!other.isOn) me.isOn = true; });
         }
         var slider = Obj("Sensitivity", settings.transform, typeof(Image)).AddComponent<Slider>();
         slider.value = 0.5f;

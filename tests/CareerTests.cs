@@ -24,6 +24,14 @@ public class CareerTests
         Assert.Equal("Close Doors", Play.Text("BoardLabel"));
     }
 
+    // Hard brakes at speed, -50 each, until the level total reaches -400 and the level is lost.
+    static void BrakeHardUntilLost()
+    {
+        for (int i = 0; i < 20 && Host.Find("FailPanel") == null; i++)
+            Play.Do("press Throttle", "wait 3", "release Throttle", "press Brake", "wait 1.4", "release Brake", "wait 1");
+        Assert.Contains("panels: FailPanel", Play.Do("show"));
+    }
+
     static void CompleteLevel()
     {
         while (Host.Find("CompletePanel") == null)
@@ -59,6 +67,15 @@ public class CareerTests
         Play.Do("press Left", "axis Vertical 1", "wait 1", "axis Vertical 0", "release Left");
         Assert.NotEqual("0.0 KM/h", Play.Text("Speed"));
         Assert.InRange(Mathf.DeltaAngle(0, Bus.transform.eulerAngles.y), -90f, -5f);
+
+        Play.Do("press Brake", "wait 4", "release Brake");   // stops, then reverses: no charge
+        Assert.True(Bus.GetComponent<EVP.VehicleController>().speed < 0);
+        Assert.Equal(-50, Diamonds);
+        var lights = Bus.GetComponent<BusControls>().lights;
+        Play.Do("click Lights");
+        Assert.True(lights.activeSelf);
+        Play.Do("click Lights");
+        Assert.False(lights.activeSelf);
         Assert.Equal(0, Host.ExceptionCount);
     }
 
@@ -122,15 +139,13 @@ public class CareerTests
     {
         Play.Start();
         Play.EnterCareerLevel();
-        Play.Do("press Brake", "wait 18", "release Brake");   // -50 every 2 s of hard braking
-        Assert.Contains("panels: FailPanel", Play.Do("show"));
+        BrakeHardUntilLost();
         Assert.Equal(-400, Diamonds);
 
         Play.Do("click Continue", "wait 1");
         Assert.True(Play.Logged("video"));
         Assert.Equal("0 $", Play.Text("LevelMoney"));
-        Play.Do("press Brake", "wait 18", "release Brake");
-        Assert.Contains("panels: FailPanel", Play.Do("show"));
+        BrakeHardUntilLost();
 
         Play.Do("click Restart", "wait 3");
         Assert.Equal("0 $", Play.Text("LevelMoney"));

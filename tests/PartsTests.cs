@@ -82,7 +82,7 @@ public class PartsTests
         Assert.NotNull(Host.Find("Happy"));
         Play.Do("click Board", "wait 11");
         Assert.Equal("Close Doors", Play.Text("BoardLabel"));
-        Play.Do("click Board", "wait 3", "press Brake", "wait 1.5", "release Brake");
+        Play.Do("click Board", "wait 3", "press Throttle", "wait 6", "release Throttle", "press Brake", "wait 1.5", "release Brake");   // past the light
         Assert.NotNull(Host.Find("Neutral"));
         Assert.Null(Host.Find("Happy"));
         Assert.Equal(0, Host.ExceptionCount);

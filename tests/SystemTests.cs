@@ -17,7 +17,9 @@ public class SystemTests
         Assert.Equal(0f, AudioController.GetCategoryVolume("Music"));
         Assert.Equal(0f, AudioController.GetCategoryVolume("Sound"));
         AudioController.StopMusic();
-        Play.Do("click MusicToggle", "click SteerRight", "slide Sensitivity 0.3", "click ResetProgress", "click Back");
+        Play.Do("click MusicToggle", "click SteerRight", "click SteerRight");   // the one on stays on
+        Assert.True(Play.Find<Toggle>("SteerRight").isOn && !Play.Find<Toggle>("SteerLeft").isOn);
+        Play.Do("slide Sensitivity 0.3", "click ResetProgress", "click Back");
         Assert.Equal(1f, AudioController.GetCategoryVolume("Music"));
         Assert.Equal("AmbianceMusic1", AudioController.CurrentMusic);
         Assert.Equal(0.3f, Saved.steerSensitivity, 3);

@@ -31,17 +31,18 @@ public class WorldTests
     }
 
     [Fact]
-    public void TrafficStopsAtRedGoesOnGreenAndTheBusEarnsOnGreen()
+    public void TrafficStopsAtRedGoesOnGreenAndTheBusEarnsOnGreenOnce()
     {
         Play.Start();
         Play.EnterCareerLevel();
-        Play.Do("press Throttle", "wait 6", "release Throttle");
+        Play.Do("press Throttle", "wait 5", "release Throttle", "press Brake", "wait 2", "release Brake");   // stands in the light
         Assert.Equal("+25 Passed on Green", Play.Text("StatusReward"));
         Assert.Equal(25, Diamonds);
         var light = Obj("TrafficLight").GetComponent<TrafficSystemTrafficLight>();
         Vector3 held = At("TrafficCar3");   // runs until it stops
         for (int i = 0; i < 80; i++) { Play.Do("wait 0.5"); if (Near(held, held = At("TrafficCar3"))) break; }
         Assert.Equal(TrafficSystemTrafficLight.Status.RED, light.m_status);
+        Assert.Equal(25, Diamonds);   // the bus standing in the light is not charged at the change
         Assert.Equal(50f, held.z, 10f);
         while (light.m_status != TrafficSystemTrafficLight.Status.GREEN) Play.Do("wait 0.5");
         Play.Do("wait 1");

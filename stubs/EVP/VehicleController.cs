@@ -29,7 +29,7 @@ namespace EVP
         {
             var rb = GetComponent<Rigidbody>();
             bool still = rb != null && rb.isKinematic;
-            float tire = !still && brakeInput >= 1 ? -maxBrakeForce : 0;
+            float tire = !still && brakeInput >= 1 && m_speed > 0 ? -maxBrakeForce : 0;   // only while the brake slows it
             for (int i = 0; i < wheelData.Length; i++) wheelData[i].tireForce = new Vector3(0, tire, 0);
             if (still) { m_speed = 0; return; }
 

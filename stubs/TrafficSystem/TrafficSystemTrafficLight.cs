@@ -1,5 +1,5 @@
 // Stand-in for the traffic-light asset: a light that cycles green, yellow, red and tells whoever enters its trigger collider
-// (and, at each change, whoever is still inside it, so a car held at red hears the green).
+// (and, at each change, the traffic still inside it, not the player, so a car held at red hears the green).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,7 +20,7 @@ public class TrafficSystemTrafficLight : MonoBehaviour
         timer -= limit;
         m_status = m_status == Status.GREEN ? Status.YELLOW : m_status == Status.YELLOW ? Status.RED : Status.GREEN;
         inside.RemoveAll(c => c == null || !c.gameObject.activeInHierarchy);
-        foreach (var c in inside.ToArray()) Tell(c);
+        foreach (var c in inside.ToArray()) if (!c.CompareTag("Player")) Tell(c);
     }
 
     void OnTriggerEnter(Collider other)
