@@ -71,6 +71,15 @@ public static partial class Scenes
         return b;
     }
 
+    // The URL button: its persistent call sends its object "OnClick", which ButtonSimpleUrl answers.
+    static GameObject MoreGamesBtn(string name, Transform parent)
+    {
+        var b = Btn(name, parent);
+        b.gameObject.AddComponent<ButtonSimpleUrl>().url = "https://example.com/more-games";
+        b.onClick.AddPersistentListener(() => b.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver));
+        return b.gameObject;
+    }
+
     static Text Label(string name, Transform parent, string text = "")
     {
         var t = Obj(name, parent).AddComponent<Text>();

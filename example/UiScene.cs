@@ -147,7 +147,7 @@ public static partial class Scenes
         Btn("Store", m, () => ui.goToPanel(ui.storePanel));
         var rg = Obj("RestartGame", m, typeof(Image), typeof(Button)).AddComponent<RestartGame>();
         rg.GetComponent<Button>().onClick.AddPersistentListener(rg.Restart);
-        Btn("MoreGames", m).gameObject.AddComponent<ButtonSimpleUrl>().url = "https://example.com/more-games";
+        MoreGamesBtn("MoreGames", m);
         Coins("TitleCoins", m);
         return screen;
     }
@@ -196,7 +196,6 @@ public static partial class Scenes
         hud.garageObject = garageRoom;
         hud.gameContainer = gameContainer;
         hud.processTraffic = traffic;
-        hud.greenLCR = 25; hud.greenLAR = 50; hud.arcadeSR = 50; hud.careerSR = 25; hud.redLCP = 25;
 
         var hp = Panel("HudPanel", s, true);
         var h = hp.transform;
@@ -280,8 +279,7 @@ public static partial class Scenes
         var tut = Panel("TutorialPanel", s);
         var tp = tut.AddComponent<TutorialPanel>();
         Label("TutorialText", tut.transform, "Drive to the marked station, stop inside it and press Board.");
-        tp.moreGamesObject = Btn("TutorialMoreGames", tut.transform).gameObject;
-        tp.moreGamesObject.AddComponent<ButtonSimpleUrl>().url = "https://example.com/more-games";
+        tp.moreGamesObject = MoreGamesBtn("TutorialMoreGames", tut.transform);
         Btn("OK", tut.transform, hud.endTutorial);
         hud.tutorialPanel = tut;
 

@@ -9,15 +9,8 @@ public class ImageArray : MonoBehaviour
     public Sprite[] sprites;
     public Image image;
 
-    int _index;
-
     public int index
     {
-        get { return _index; }
-        set
-        {
-            _index = value;
-            image.sprite = sprites[value];
-        }
+        set { image.sprite = sprites[value]; }
     }
 }

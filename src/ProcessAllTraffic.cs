@@ -12,11 +12,8 @@ public class ProcessAllTraffic : MonoBehaviour
             car.gameObject.SetActive(true);
             car.ResetToStart();
             Rigidbody body = car.GetComponent<Rigidbody>();
-            if (body != null)
-            {
-                body.isKinematic = true;
-                body.useGravity = false;
-            }
+            body.isKinematic = true;
+            body.useGravity = false;
             car.StartMove();
         }
     }

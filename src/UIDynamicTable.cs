@@ -24,7 +24,7 @@ public class UIDynamicTable : MonoBehaviour
     {
         if (_elementsList != null)
             foreach (GameObject old in _elementsList)
-                if (old != null) DestroyImmediate(old);
+                DestroyImmediate(old);
         _elementsList = new List<GameObject>();
         element.SetActive(false);
         for (int i = 0; i < number; i++)

@@ -41,21 +41,21 @@ public static class Utils
         if (endAction != null) endAction(panel);
     }
 
-    public static void setEulerY(this Transform t, float y)
+    public static void setEulerY(Transform t, float y)
     {
         if (t == null) return;
         Vector3 e = t.localEulerAngles;
         t.localEulerAngles = new Vector3(e.x, y, e.z);
     }
 
-    public static void shiftEulerY(this Transform t, float dY)
+    public static void shiftEulerY(Transform t, float dY)
     {
         if (t == null) return;
         Vector3 e = t.localEulerAngles;
         t.localEulerAngles = new Vector3(e.x, e.y + dY, e.z);
     }
 
-    public static void shiftPositionY(this Transform t, float dY)
+    public static void shiftPositionY(Transform t, float dY)
     {
         if (t == null) return;
         Vector3 p = t.localPosition;

@@ -84,7 +84,7 @@ public class SystemTests
         Play.Do("click StoreItem_0", "click StoreItem_0", "wait 1");
         Assert.Equal(3 * reward, Saved.diamonds);
         Assert.Matches("^WAIT FOR: (10:00|09:5[0-9])$", Item(0).localPriceLabel.text);
-        Assert.Equal(0, Item(0).icon.index);
+        Assert.Equal("VideoWaitIcon", Item(0).icon.image.sprite.name);
         Assert.Equal(3 * reward + "$", Play.Text("StoreCoins"));
     }
 

@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 namespace DG.Tweening
 {
     public enum Ease { Linear, InQuad, OutQuad }
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public class Tween
     {
@@ -118,17 +118,11 @@ namespace DG.Tweening
             return DOTween.Add(tr, duration, () => s = tr.localScale.x, k => { var v = tr.localScale; v.x = L(s, end, k); tr.localScale = v; });
         }
 
-        // LocalAxisAdd adds the euler vector to the local rotation bit by bit (so concurrent tweens add up);
-        // any other mode turns to the given euler angles.
-        public static Tween DORotate(this Transform tr, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
+        // LocalAxisAdd adds the euler vector to the local rotation bit by bit (so concurrent tweens add up).
+        public static Tween DORotate(this Transform tr, Vector3 end, float duration, RotateMode mode)
         {
-            if (mode == RotateMode.LocalAxisAdd)
-            {
-                float added = 0;
-                return DOTween.Add(tr, duration, null, k => { tr.localRotation = tr.localRotation * Quaternion.Euler(end * (k - added)); added = k; });
-            }
-            Vector3 s = default(Vector3);
-            return DOTween.Add(tr, duration, () => s = tr.eulerAngles, k => tr.eulerAngles = L(s, end, k));
+            float added = 0;
+            return DOTween.Add(tr, duration, null, k => { tr.localRotation = tr.localRotation * Quaternion.Euler(end * (k - added)); added = k; });
         }
 
         public static Tween DOFade(this Text text, float end, float duration)

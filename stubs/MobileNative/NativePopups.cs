@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum MNDialogResult { YES, NO, RATED, REMIND, DECLINED, CLOSED }
+public enum MNDialogResult { YES, NO, RATED, REMIND, DECLINED }
 
 public static class NativePopups
 {

@@ -25,7 +25,6 @@ public sealed class GameObject : Object
     public Transform transform { get; private set; }
     public GameObject gameObject => this;
     public string tag { get; set; } = "Untagged";
-    public int layer { get; set; }
     public bool activeSelf => self;
     public bool activeInHierarchy
     {
@@ -148,13 +147,12 @@ public class MonoBehaviour : Behaviour
     public static void print(object message) => Debug.Log(message);
 
     public Coroutine StartCoroutine(IEnumerator routine) => Run(routine, null);
-    public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-    public Coroutine StartCoroutine(string methodName, object value)
+    public Coroutine StartCoroutine(string methodName)
     {
-        var m = Msg.Find(GetType(), methodName, value == null ? 0 : 1);
+        var m = Msg.Find(GetType(), methodName, 0);
         if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.mi.ReturnType)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
         if (!gameObject.activeInHierarchy) return Run(null, methodName);
-        return Run((IEnumerator)m.mi.Invoke(this, m.pc == 0 ? null : new[] { value }), methodName);
+        return Run((IEnumerator)m.mi.Invoke(this, null), methodName);
     }
 
     Coroutine Run(IEnumerator routine, string method)

@@ -52,7 +52,6 @@ public static class Debug
         if (Host.Echo) Console.WriteLine(line);
     }
     public static void Log(object message) => Add(message?.ToString() ?? "Null");
-    public static void LogWarning(object message) => Add("Warning: " + (message?.ToString() ?? "Null"));
     public static void LogError(object message) => Add("Error: " + (message?.ToString() ?? "Null"));
     public static void LogException(Exception exception)
     {
@@ -134,9 +133,7 @@ public class Texture2D : Texture
 
 public class Sprite : Object
 {
-    public Texture2D texture { get; private set; }
-    public Rect rect { get; private set; }
-    public static Sprite Create(string name) => new Sprite { name = name, texture = new Texture2D(name), rect = new Rect(0, 0, 1, 1) };
+    public static Sprite Create(string name) => new Sprite { name = name };
 }
 
 public class Mesh : Object { }
@@ -182,9 +179,7 @@ public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set;
 public class ParticleSystem : Component
 {
     public bool enableEmission { get; set; } = true;
-    public bool isPlaying { get; private set; } = true;
-    public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) p.isPlaying = true; }
-    IEnumerable<ParticleSystem> All(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
+    public void Play(bool withChildren = true) { }
 }
 
 public class Animator : Behaviour
@@ -207,6 +202,5 @@ public static class RenderSettings
 
 public static class DynamicGI
 {
-    public static int UpdateCount { get; private set; }
-    public static void UpdateEnvironment() => UpdateCount++;
+    public static void UpdateEnvironment() { }
 }

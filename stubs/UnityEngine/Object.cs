@@ -91,9 +91,9 @@ public class Object
 
     // ---- Instantiate ----
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
+    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
 
-    static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+    static Object Clone(Object original)
     {
         if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
         var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -112,14 +112,7 @@ public class Object
             root = CloneTree(srcGo, map, pairs);
             foreach (var p in pairs) CopyFields(p.Key, p.Value, map);
             root.name = srcGo.name + "(Clone)";
-            var t = root.transform; var s = srcGo.transform;
-            if (parent != null && !worldStays) t.SetParent(parent, false);
-            else
-            {
-                t.lp = s.position; t.lr = s.rotation;
-                if (parent != null) t.SetParent(parent, true);
-            }
-            if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
+            root.transform.lp = srcGo.transform.position; root.transform.lr = srcGo.transform.rotation;
         }
         finally { Host.building--; }
         Host.Activate(root);
@@ -128,13 +121,13 @@ public class Object
 
     static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
     {
-        var g = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag, layer = src.layer };
+        var g = new GameObject(src.name, src.transform is RectTransform) { tag = src.tag };
         g.self = src.self;
         map[src] = g;
         var st = src.transform; var dt = g.transform;
         map[st] = dt;
         dt.lp = st.lp; dt.lr = st.lr; dt.ls = st.ls;
-        if (st is RectTransform sr && dt is RectTransform dr) { dr.sizeDelta = sr.sizeDelta; dr.anchorMin = sr.anchorMin; dr.anchorMax = sr.anchorMax; dr.pivot = sr.pivot; }
+        if (st is RectTransform sr && dt is RectTransform dr) { dr.sizeDelta = sr.sizeDelta; dr.pivot = sr.pivot; }
         foreach (var c in src.components.ToArray())
         {
             if (c is Transform) continue;

@@ -45,14 +45,11 @@ public class Rigidbody : Component
     public Vector3 velocity { get; set; }
     public bool isKinematic { get; set; }
     public bool useGravity { get; set; } = true;
-    public bool detectCollisions { get; set; } = true;
     public float mass { get; set; } = 1;
 }
 
 public struct ContactPoint
 {
-    public Vector3 point { get; internal set; }
-    public Vector3 normal { get; internal set; }
     public Collider thisCollider { get; internal set; }
     public Collider otherCollider { get; internal set; }
 }
@@ -86,11 +83,11 @@ public static class Physics
         stamp++;
         foreach (var a in act)
         {
-            if (a.rb == null || !a.rb.detectCollisions) continue;
+            if (a.rb == null) continue;
             foreach (var b in act)
             {
                 if (b == a || ReferenceEquals(b.rb, a.rb)) continue;
-                if (b.rb != null && b.rb.detectCollisions && b.id < a.id) continue;
+                if (b.rb != null && b.id < a.id) continue;
                 bool trig = a.isTrigger || b.isTrigger;
                 if (!trig && a.rb.isKinematic && (b.rb == null || b.rb.isKinematic)) continue;
                 if (!a.box.Intersects(b.box)) continue;
@@ -118,8 +115,7 @@ public static class Physics
     static Collision Hit(Collider a, Collider b)
     {
         Vector3 va = a.rb != null ? a.rb.velocity : Vector3.zero, vb = b.rb != null ? b.rb.velocity : Vector3.zero;
-        var lo = Vector3.Max(a.box.min, b.box.min); var hi = Vector3.Min(a.box.max, b.box.max);
-        var cp = new ContactPoint { point = (lo + hi) * 0.5f, normal = (a.box.center - b.box.center).normalized, thisCollider = a, otherCollider = b };
+        var cp = new ContactPoint { thisCollider = a, otherCollider = b };
         return new Collision { collider = b, rigidbody = b.rb, relativeVelocity = vb - va, contacts = new[] { cp } };
     }
 

@@ -80,7 +80,7 @@ public static class Host
             Each(2);
             Each(3);
             EndOfFrame();
-            Input.EndFrame(); GUI.EndFrame();
+            GUI.EndFrame();
             live.RemoveAll(m => { if (m.on && !m.destroyed) return false; m.inLive = false; return true; });
             Compact();
         }
@@ -95,7 +95,6 @@ public static class Host
 
     public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
     public static void PressKey(KeyCode key) => Input.pressed.Add(key);
-    public static void HoldKey(KeyCode key, bool held) { if (held) Input.held.Add(key); else Input.held.Remove(key); }
 
     public static GameObject Find(string name)
     {
@@ -115,7 +114,6 @@ public static class Host
             {
                 if (UIBlocked || !b.IsInteractable()) return false;
                 Guard(() => b.onClick.Invoke());
-                go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 return true;
             }
             var t = go.GetComponent<UI.Toggle>();
@@ -130,7 +128,7 @@ public static class Host
         return false;
     }
 
-    static EventSystems.PointerEventData Pointer() => new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f), pressPosition = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+    static EventSystems.PointerEventData Pointer() => new EventSystems.PointerEventData(EventSystems.EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
 
     // Sends to the handlers on the object, or on its nearest parent that has one (as the event system bubbles).
     static void Execute<T>(GameObject go, Action<T> f)
@@ -148,7 +146,7 @@ public static class Host
     public static bool PointerDown(string name)
     {
         var go = Find(name); if (go == null) return false;
-        held = Pointer(); held.pointerPress = go;
+        held = Pointer();
         Execute<EventSystems.IPointerDownHandler>(go, h => h.OnPointerDown(held));
         return true;
     }
@@ -164,16 +162,15 @@ public static class Host
     public static bool Drag(string name, float dx, float dy)
     {
         var go = Find(name); if (go == null) return false;
-        var d = Pointer(); d.pointerDrag = go; d.dragging = true;
+        var d = Pointer();
         Execute<EventSystems.IBeginDragHandler>(go, h => h.OnBeginDrag(d));
         var step = new Vector2(dx / 5f, dy / 5f);
         for (int i = 0; i < 5; i++)
         {
-            d.delta = step; d.position += step;
+            d.position += step;
             if (go) Execute<EventSystems.IDragHandler>(go, h => h.OnDrag(d));
             Frame();
         }
-        d.dragging = false; d.delta = Vector2.zero;
         if (go) Execute<EventSystems.IEndDragHandler>(go, h => h.OnEndDrag(d));
         return true;
     }
@@ -429,19 +426,14 @@ public static class Time
 public static class Input
 {
     internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-    internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
-    static HashSet<KeyCode> cur = new HashSet<KeyCode>(), prev = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+    internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+    static HashSet<KeyCode> down = new HashSet<KeyCode>();
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
-    public static bool GetKey(KeyCode key) => cur.Contains(key);
+    // A key the host pressed is held, and freshly down, for that one frame (even right after a press in the frame before).
+    public static bool GetKey(KeyCode key) => down.Contains(key);
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-    internal static void BeginFrame()
-    {
-        // A key pressed by the host is a fresh press even right after a press in the frame before.
-        cur = new HashSet<KeyCode>(held); cur.UnionWith(pressed);
-        down = new HashSet<KeyCode>(cur.Except(prev)); down.UnionWith(pressed); pressed.Clear();
-    }
-    internal static void EndFrame() => prev = new HashSet<KeyCode>(cur);
-    internal static void Reset() { axes.Clear(); held.Clear(); pressed.Clear(); cur.Clear(); prev.Clear(); down.Clear(); }
+    internal static void BeginFrame() { down = new HashSet<KeyCode>(pressed); pressed.Clear(); }
+    internal static void Reset() { axes.Clear(); pressed.Clear(); down.Clear(); }
 }
 
 public enum KeyCode

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum Space { Self = 1 }
-
 public class Transform : Component, IEnumerable
 {
     internal Vector3 lp, ls = Vector3.one;
@@ -21,7 +19,7 @@ public class Transform : Component, IEnumerable
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
     public Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
-    public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+    public Vector3 forward => rotation * Vector3.forward;
     public Vector3 right => rotation * Vector3.right;
     public Vector3 up => rotation * Vector3.up;
     public Transform parent { get => par; set => SetParent(value, true); }
@@ -63,8 +61,7 @@ public class Transform : Component, IEnumerable
     public Vector3 TransformPoint(Vector3 p) { var r = lp + lr * Vector3.Scale(ls, p); return par == null ? r : par.TransformPoint(r); }
     public Vector3 InverseTransformPoint(Vector3 p) { var l = par == null ? p : par.InverseTransformPoint(p); return Div(Quaternion.Inverse(lr) * (l - lp), ls); }
 
-    public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
-    void Turn(Quaternion q, Space s) { if (s == Space.Self) lr = lr * q; else rotation = q * rotation; }
+    public void Rotate(Vector3 axis, float angle) => lr = lr * Quaternion.AngleAxis(angle, axis);
     public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     public void LookAt(Vector3 worldPosition, Vector3 worldUp)
     {
@@ -93,8 +90,6 @@ public class Transform : Component, IEnumerable
 public class RectTransform : Transform
 {
     public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-    public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-    public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
     public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
     public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 }

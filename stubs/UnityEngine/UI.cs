@@ -39,7 +39,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
-        public void Invoke(T0 arg0) { foreach (var d in Calls()) if (d is UnityAction<T0> f) f(arg0); else ((UnityAction)d)(); }
+        public void Invoke(T0 arg0) { foreach (var d in Calls()) ((UnityAction<T0>)d)(arg0); }
     }
 }
 
@@ -68,11 +68,6 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public bool dragging { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -96,7 +91,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -113,8 +107,7 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get; set; } = true;
-        public bool IsInteractable() => interactable && isActiveAndEnabled;
+        public bool IsInteractable() => isActiveAndEnabled;
     }
 
     public class Button : Selectable
@@ -127,14 +120,12 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
         bool on;
         public bool isOn { get => on; set => Set(value, true); }
         void Set(bool value, bool notify)
         {
             if (on == value) return;
             on = value;
-            if (graphic) graphic.CrossFadeAlpha(on ? 1 : 0, 0, true);
             if (notify) onValueChanged.Invoke(on);
         }
     }
@@ -143,15 +134,11 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1;
-        public bool wholeNumbers { get; set; }
         float v;
         public float value { get => v; set => Set(value, true); }
         void Set(float x, bool notify)
         {
-            x = Mathf.Clamp(x, minValue, maxValue);
-            if (wholeNumbers) x = Mathf.Round(x);
+            x = Mathf.Clamp01(x);
             if (v == x) return;
             v = x;
             if (notify) onValueChanged.Invoke(v);
