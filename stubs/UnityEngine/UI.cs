@@ -121,12 +121,10 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         bool on;
-        public bool isOn { get => on; set => Set(value, true); }
-        void Set(bool value, bool notify)
+        public bool isOn
         {
-            if (on == value) return;
-            on = value;
-            if (notify) onValueChanged.Invoke(on);
+            get => on;
+            set { if (on == value) return; on = value; onValueChanged.Invoke(on); }
         }
     }
 
@@ -135,13 +133,10 @@ namespace UnityEngine.UI
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         float v;
-        public float value { get => v; set => Set(value, true); }
-        void Set(float x, bool notify)
+        public float value
         {
-            x = Mathf.Clamp01(x);
-            if (v == x) return;
-            v = x;
-            if (notify) onValueChanged.Invoke(v);
+            get => v;
+            set { float x = Mathf.Clamp01(value); if (v == x) return; v = x; onValueChanged.Invoke(v); }
         }
     }
 
