@@ -25,8 +25,8 @@ public static class Commands
             switch (cmd)
             {
                 case "click": if (!Host.Click(rest)) outText = NotDone(rest); break;
-                case "press": if (!Host.PointerDown(rest)) outText = NotActive(rest); break;
-                case "release": if (!Host.PointerUp(rest)) outText = NotActive(rest); break;
+                case "press": if (IsKey(rest, out var held)) Host.HoldKey(held, true); else if (!Host.PointerDown(rest)) outText = NotActive(rest); break;
+                case "release": if (IsKey(rest, out var let)) Host.HoldKey(let, false); else if (!Host.PointerUp(rest)) outText = NotActive(rest); break;
                 case "drag":
                     {
                         var a = Tail(rest, 2, out string name);
@@ -74,6 +74,8 @@ public static class Commands
         name = string.Join(" ", words.Take(words.Length - n));
         return words.Skip(words.Length - n).Select(w => float.Parse(w, Inv)).ToArray();
     }
+
+    static bool IsKey(string name, out KeyCode key) { return Enum.TryParse(name, true, out key) && Enum.IsDefined(typeof(KeyCode), key); }
 
     static string NotActive(string name) { return "not active: " + name; }
 

@@ -68,9 +68,12 @@ public class CareerTests
         Assert.NotEqual("0.0 KM/h", Play.Text("Speed"));
         Assert.InRange(Mathf.DeltaAngle(0, Bus.transform.eulerAngles.y), -90f, -5f);
 
-        Play.Do("press Brake", "wait 4", "release Brake");   // stops, then reverses: no charge
+        Play.Do("press Throttle", "wait 3", "release Throttle", "press Space", "wait 2", "release Space");
+        Assert.Equal("0.0 KM/h", Play.Text("Speed"));   // the held handbrake stopped it
+        int money = Diamonds;
+        Play.Do("press Brake", "wait 4", "release Brake");   // reverses from a stop: no charge
         Assert.True(Bus.GetComponent<EVP.VehicleController>().speed < 0);
-        Assert.Equal(-50, Diamonds);
+        Assert.Equal(money, Diamonds);
         var lights = Bus.GetComponent<BusControls>().lights;
         Play.Do("click Lights");
         Assert.True(lights.activeSelf);

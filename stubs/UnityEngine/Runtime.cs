@@ -95,6 +95,7 @@ public static class Host
 
     public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
     public static void PressKey(KeyCode key) => Input.pressed.Add(key);
+    public static void HoldKey(KeyCode key, bool hold) { if (hold) { PressKey(key); Input.held.Add(key); } else Input.held.Remove(key); }
 
     public static GameObject Find(string name)
     {
@@ -426,14 +427,15 @@ public static class Time
 public static class Input
 {
     internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-    internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+    internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
     static HashSet<KeyCode> down = new HashSet<KeyCode>();
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
-    // A key the host pressed is held, and freshly down, for that one frame (even right after a press in the frame before).
-    public static bool GetKey(KeyCode key) => down.Contains(key);
+    // A key the host pressed is held, and freshly down, for that one frame (even right after a press in the frame before);
+    // a key the host holds stays held until it lets it go.
+    public static bool GetKey(KeyCode key) => down.Contains(key) || held.Contains(key);
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     internal static void BeginFrame() { down = new HashSet<KeyCode>(pressed); pressed.Clear(); }
-    internal static void Reset() { axes.Clear(); pressed.Clear(); down.Clear(); }
+    internal static void Reset() { axes.Clear(); pressed.Clear(); held.Clear(); down.Clear(); }
 }
 
 public enum KeyCode
