@@ -104,8 +104,9 @@ public class CarCollider : MonoBehaviour {
 			// Speed is converted to km/h by 3.6; above 20 km/h parking is refused.
 			bool velocityValid = System.Math.Abs (GetComponent<EVP.VehicleController> ().speed * 3.6f) > 20f ? false : true;
 
+			// Parks within MAX_DISTANCE_TO_PARK of the spot and under 10 degrees off its heading.
 			// isParking latches true and is only cleared after the station is awarded and left.
-			if (angularDif < MAX_VELOCITY_TO_PARK && !isParking && velocityValid) {
+			if (distToPark1 < MAX_DISTANCE_TO_PARK && angularDif < MAX_ROTATION_TO_PARK && !isParking && velocityValid) {
 				isParking = true;
 				GameHud.Instance.currentLevel.isParking = true;
 			}

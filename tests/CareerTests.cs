@@ -8,19 +8,12 @@ public class CareerTests
     static int Diamonds => DataManager.Instance.persistentObject.diamonds;
     static int Money => int.Parse(Play.Text("LevelMoney").Split(' ')[0]);
 
-    static void WaitFor(string name, float seconds = 20)
-    {
-        for (float t = 0; t < seconds && Host.Find(name) == null; t += 0.1f) Play.Do("wait 0.1");
-        Assert.NotNull(Host.Find(name));
-    }
-
     // Rolls slowly on to the next station and boards there; the doors are left open, everyone walked.
     static void DriveToNextStationAndOpenDoors()
     {
-        Play.Do("press Throttle", "wait 1.5", "release Throttle");
-        WaitFor("Board");
+        Play.RollToStation();
         Play.Do("click Board");
-        WaitFor("Board");
+        Play.WaitFor("Board");
         Assert.Equal("Close Doors", Play.Text("BoardLabel"));
     }
 
@@ -62,7 +55,7 @@ public class CareerTests
         Assert.Equal("-50 Brake too hard", Play.Text("StatusReward"));
         Assert.Equal(-50, Diamonds);
         Play.Do("wait 0.5");
-        Assert.NotNull(Host.Find("Board"));   // it stopped inside the first station
+        Assert.Null(Host.Find("Board"));   // stopped inside the first station, 10 m short of its spot
 
         Play.Do("press Left", "axis Vertical 1", "wait 1", "axis Vertical 0", "release Left");
         Assert.NotEqual("0.0 KM/h", Play.Text("Speed"));

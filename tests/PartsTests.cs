@@ -77,7 +77,7 @@ public class PartsTests
 
         Play.EnterCareerLevel();
         Assert.Equal("", Play.Text("ParkingTimer"));
-        Play.Do("press Throttle", "wait 3.5", "release Throttle", "press Brake", "wait 1.7", "release Brake", "wait 0.5");
+        Play.RollToStation();
         Assert.Equal("Board", Play.Text("BoardLabel"));
         Assert.NotNull(Host.Find("Happy"));
         Play.Do("click Board", "wait 11");

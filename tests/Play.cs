@@ -43,4 +43,17 @@ public static class Play
         Do("click Career", "click Level_" + level, "wait 1", "click Play", "wait 1");
         if (Host.Find("OK") != null) Do("click OK");
     }
+
+    public static void WaitFor(string name, float seconds = 20)
+    {
+        for (float t = 0; t < seconds && Host.Find(name) == null; t += 0.1f) Do("wait 0.1");
+        Assert.NotNull(Host.Find(name));
+    }
+
+    // Rolls slowly over the next station's spot, where the board button shows.
+    public static void RollToStation()
+    {
+        Do("press Throttle", "wait 1.5", "release Throttle");
+        WaitFor("Board");
+    }
 }
