@@ -190,6 +190,7 @@ public static partial class Scenes
         var cycles = screen.AddComponent<CameraCycles>();
         screen.AddComponent<PassengerManagement>();
         var notes = screen.AddComponent<NotificationHandler>();
+        notes.redLights = new[] { 25, 25 };   // a red light costs 25 in career too
         var ctl = screen.AddComponent<GameController>();
         var s = screen.transform;
         cycles.cameraController = camCtrl;

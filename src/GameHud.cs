@@ -194,8 +194,9 @@ public class GameHud : CustomUnitySingleton<GameHud> {
                 }
 			}
 		}
-		else if (dataManager.currentGameType == GameType.Arcade) {
-			// Arcade has a fixed 180 s: levelTime 30 shows 150 s left. winArcade runs once.
+		else if (dataManager.currentGameType == GameType.Arcade && currentState == ParkingState.Game) {
+			// Arcade has a fixed 180 s, counted only in the Game state: levelTime 30 shows 150 s
+			// left. winArcade runs once.
 			if (levelTime < 180f) {
 				levelTime += Time.deltaTime;
 				timeLabel.text = UtilParking.FormatSeconds (180f - levelTime);

@@ -90,7 +90,7 @@ public class NotificationHandler : MonoBehaviour
                 }
             case TrafficSystemTrafficLight.Status.RED:
                 {
-                    SetNotification(false, greenLights[(int)currentGameType], " Passed on Red");
+                    SetNotification(false, redLights[(int)currentGameType], " Passed on Red");
                     break;
                 }
         }

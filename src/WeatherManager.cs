@@ -67,7 +67,7 @@ public class WeatherManager : CustomUnitySingleton<WeatherManager>
 		RenderSettings.ambientSkyColor=sunnyColor;
 		RenderSettings.fogColor = sunnyFog;
 		environment.SetTexture("_LightMap",sunny.sunnyLightmap);
-		assets.SetTexture("_LightMap",sunny.sunnyLightmap);
+		assets.SetTexture("_LightMap",sunny.assetsLightmap);
 		// Refreshes the ambient lighting after the skybox and ambient colour change.
 		DynamicGI.UpdateEnvironment();
 	}
@@ -78,7 +78,7 @@ public class WeatherManager : CustomUnitySingleton<WeatherManager>
 		RenderSettings.ambientSkyColor=nightColor;
 		RenderSettings.fogColor = nightFog;
 		environment.SetTexture("_LightMap",night.nightLightmap);
-		assets.SetTexture("_LightMap",night.nightLightmap);
+		assets.SetTexture("_LightMap",night.assetsLightmap);
 		DynamicGI.UpdateEnvironment();
 	}
 	public void Winter()

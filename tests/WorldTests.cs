@@ -10,7 +10,6 @@ public class WorldTests
     static int Diamonds => DataManager.Instance.persistentObject.diamonds;
     static bool Focused(string station) { return Obj(station + "Focus").activeSelf; }
     static int Blips() { return Host.AllObjects.Count(o => o.transform.parent == Obj("Minimap").transform && o.GetComponent<MapBlip>() != null); }
-    static readonly string[] ToStation = { "press Throttle", "wait 4", "release Throttle", "press Brake", "wait 3", "release Brake" };
     static readonly string[] BoardAndClose = { "click Board", "wait 11", "click Board", "wait 3" };
 
     [Fact]
@@ -20,11 +19,20 @@ public class WorldTests
         DataManager.Instance.persistentObject.arcadeMode = true;
         Play.Do("click Arcade", "click Urban", "wait 1", "click Play", "wait 1", "click OK");
         Assert.All(new[] { 1, 2, 3, 4 }, k => Assert.True(Focused("ArcadeStation" + k)));
-        Play.Do(ToStation);
+        Play.RollToStation();
         Play.Do(BoardAndClose);
         Assert.Contains(Diamonds, new[] { 350, 400 });   // 7 or 8 leavers at 50
         Assert.False(Focused("ArcadeStation2"));
         Assert.True(Focused("ArcadeStation1") && Focused("ArcadeStation3"));
+        string time = Play.Text("Time");
+        Play.Do("key Escape", "wait 5", "key Escape");
+        Assert.Equal(time, Play.Text("Time"));   // the clock stops while paused
+        var light = Obj("TrafficLight").GetComponent<TrafficSystemTrafficLight>();
+        light.m_status = TrafficSystemTrafficLight.Status.RED;
+        light.redTime = 100;
+        Obj("Bus1").transform.position = new Vector3(0, 0, 40);
+        Play.Do("click Respawn", "press Throttle", "wait 2", "release Throttle");
+        Assert.Equal("-25 Passed on Red", Play.Text("StatusReward"));
         Play.Do("wait 180");
         Assert.Equal("You won " + Diamonds + " coins", Play.Text("ArcadeResult"));
         Assert.Equal(0, Host.ExceptionCount);
@@ -108,18 +116,18 @@ public class WorldTests
         Play.Do("drag CameraArea 100 0", "wait 0.5");
         Assert.True(Obj("CameraTarget").transform.eulerAngles.y > yaw + 5);
         Assert.Equal(3, Blips());
-        Play.Do(ToStation);
+        Play.RollToStation();
         Assert.False(Obj("ParkingArrow(Clone)").activeSelf);
         Play.Do("click Board", "wait 0.5");
         Assert.True(Near(At("BoardingView"), cam.transform.position));
         Play.Do("wait 11", "click Board", "wait 3");
         Assert.True(Obj("ParkingArrow(Clone)").activeSelf);
-        Assert.Equal(-49.5f, Host.AllObjects.First(o => o.name == "StationBlip(Clone)").transform.localPosition.y, 1);
+        Assert.Equal((30 - At("Bus1").z) * 10, Host.AllObjects.First(o => o.name == "StationBlip(Clone)").transform.localPosition.y, 1);
         Play.Do("click Pause", "click Restart", "wait 1");
         Assert.Equal(3, Blips());
-        Play.Do("press Throttle", "wait 4", "release Throttle", "press Brake", "wait 2", "release Brake");
+        Play.RollToStation();
         Play.Do(BoardAndClose);
-        Play.Do(ToStation);
+        Play.RollToStation();
         Play.Do(BoardAndClose);
         Play.Do("click Next", "wait 2", "click Play", "wait 1");
         Assert.Equal(4, Blips());   // level 2: three stations and the player
@@ -139,12 +147,14 @@ public class WorldTests
         Assert.Equal("NightSky", RenderSettings.skybox.name);
         Assert.Equal(w.nightFog, RenderSettings.fogColor);
         Assert.Equal("NightLightmap", w.environment.GetTexture("_LightMap").name);
+        Assert.Equal("NightAssetsLightmap", w.assets.GetTexture("_LightMap").name);
         Play.Do("click Winter");
         Assert.Equal("FolliageWinter", w.folliage.GetTexture("_MainTex").name);
         Play.Do("click Fog");
         Assert.Equal(0.03f, RenderSettings.fogDensity);
         Play.Do("click Day", "click Spring");
         Assert.Equal(w.sunnyColor, RenderSettings.ambientSkyColor);
+        Assert.Equal("SunnyAssetsLightmap", w.assets.GetTexture("_LightMap").name);
         Assert.Equal("SunnyAssets", w.assets.GetTexture("_MainTex").name);
         Assert.Equal(0f, RenderSettings.fogDensity);
         Play.Do("click Rainy", "click Menu", "wait 2");
