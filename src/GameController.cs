@@ -114,9 +114,8 @@ public class GameController : CustomUnitySingleton<GameController>
 		get { 
 			bool ax = false;
 			foreach (var item in nosButtons) {
-				// Overwritten on each pass, so only the last entry in nosButtons decides the
-				// result.
-				ax = item.isPressed? true: false;
+				// Any pressed entry in nosButtons makes the result true.
+				ax = item.isPressed? true: ax;
 				}
 			return ax;
 		}

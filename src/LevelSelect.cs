@@ -136,11 +136,10 @@ public class LevelSelect : MonoBehaviour
                 && DataManager.Instance.isLevelActive(currentPack, (index - 1))
                 && !DataManager.Instance.isLevelActive(currentPack, index))
             {
-                //unlock actual level and play
-                DataManager.Instance.unlockLevel(currentPack, index);
-
                 PersistentLocalSingleton<GlobalAdManager>.Instance.showVideoAds(delegate
                 {
+                    //unlock actual level once the video rewards
+                    DataManager.Instance.unlockLevel(currentPack, index);
                     for (int i = 0; i < levelsTable.elementsList.Count; i++)
                     {
                         levelsTable.elementsList[i].GetComponent<LevelButton>().setButton(i,

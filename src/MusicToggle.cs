@@ -7,11 +7,12 @@ public class MusicToggle : MonoBehaviour {
     public Toggle musicToggle;
 
     /// <summary>
-    /// Each enable adds another listener, so repeated enables register updateMusic several times.
+    /// Each enable replaces the listener it added the last time, so updateMusic is registered once.
     /// </summary>
     void OnEnable()
     {
         musicToggle.isOn = CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled;
+        musicToggle.onValueChanged.RemoveAllListeners();
         musicToggle.onValueChanged.AddListener(updateMusic);
     }
 

@@ -51,6 +51,7 @@ public class ParkingManager : MonoBehaviour {
         // Only in Career during play; the arrow is created lazily on the first such frame and
         // placed from the next.
         if (DataManager.Instance.currentGameType == GameType.Career && game.currentState == GameHud.ParkingState.Game) {
+            deactivate = false;
             if (arrowCar != null) {
 				// Hidden within 5 units of the spot.
 				arrowCar.SetActive(Vector3.Distance (game.player.transform.position, CustomUnitySingleton<LevelContainer>.Instance.currentLevel.currentSpot.transform.position) > 5f);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 /// <summary>
-/// Listeners are added on every enable, so reopening the panel stacks duplicate handlers.
+/// Each enable replaces the listeners it added the last time, so reopening the panel adds no duplicates.
 /// </summary>
 public class Settings : MonoBehaviour
 {
@@ -16,9 +16,11 @@ public class Settings : MonoBehaviour
     void OnEnable()
     {
         musicToggle.isOn = CustomUnitySingletonPersistent<SoundManager>.Instance.musicEnabled;
+        musicToggle.onValueChanged.RemoveAllListeners();
         musicToggle.onValueChanged.AddListener(updateMusic);
 
         soundToggle.isOn = CustomUnitySingletonPersistent<SoundManager>.Instance.soundEnabled;
+        soundToggle.onValueChanged.RemoveAllListeners();
         soundToggle.onValueChanged.AddListener(updateSound);
 
         // Only the toggle matching the saved steerPosition starts on.
@@ -27,6 +29,7 @@ public class Settings : MonoBehaviour
             positionToggles[i].isOn = (i == DataManager.Instance.persistentObject.steerPosition);
             // Copy of i so each lambda keeps its own index instead of the final loop value.
             var index = i;
+            positionToggles[i].onValueChanged.RemoveAllListeners();
             positionToggles[i].onValueChanged.AddListener((bool a) =>
             {
                 updatePositionToggles(index);

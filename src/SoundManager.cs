@@ -46,11 +46,11 @@ public class SoundManager : CustomUnitySingletonPersistent<SoundManager>
     public float musicVolume { get { return CustomUnitySingletonPersistent<BaseDataManager>.Instance.persistentObject.musicVolume; } 
         set
         {
-            // Saves and applies the volume. Also starts the first track if it is not playing.
+            // Saves and applies the volume. Also starts the current track if it is not playing.
             CustomUnitySingletonPersistent<BaseDataManager>.Instance.persistentObject.musicVolume = value;
             AudioController.SetCategoryVolume(musicCategoryName, value);
-            if(!AudioController.IsPlaying(startMusicName[0]))
-            AudioController.PlayMusic(startMusicName[0]);
+            if(!AudioController.IsPlaying(startMusicName[currentMusic]))
+            AudioController.PlayMusic(startMusicName[currentMusic]);
         } }
     /* Volume getter/setter */
     public float soundVolume { get { return CustomUnitySingletonPersistent<BaseDataManager>.Instance.persistentObject.soundVolume; } 

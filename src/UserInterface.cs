@@ -29,8 +29,8 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 		GameObject screenFirstPanel;
 		EventSystem eventSystem;
 		/// <summary>
-		/// Set by goToPanel so repeated calls are ignored; cleared by tween callbacks and by a
-		/// finished screen change.
+		/// Set by goToPanel so repeated calls are ignored; cleared by tween callbacks, by a
+		/// finished screen change, and at once when goToPanel has nothing to hide.
 		/// </summary>
 		bool interfaceLoked;
 
@@ -282,10 +282,13 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 
                 if (panelList[panelIndex] == null)
                 {
+                    // No hide animation to wait for, so the lock is cleared at once.
+                    interfaceLoked = false;
                     endAnim();
                 }
                 else {
-                    // Asking for the panel that is already on top does nothing.
+                    // Asking for the panel that is already on top does nothing but clear the lock.
+                    interfaceLoked = panel != panelList[panelIndex];
                     if (panel != panelList[panelIndex])
                     {
                         setTouchInput(false);
