@@ -34,14 +34,6 @@ public class CareerTests
         }
     }
 
-    // Puts the bus at rest at (x, 0, z) facing the given heading, as a respawn there would.
-    static void PlaceBus(float x, float z, float heading)
-    {
-        Bus.transform.position = new Vector3(x, 0, z);
-        Bus.transform.eulerAngles = new Vector3(0, heading, 0);
-        Play.Do("click Respawn");
-    }
-
     [Fact]
     public void ButtonsAndKeysDriveAndSteerTheBusAndHardBrakingCosts50()
     {
@@ -175,7 +167,7 @@ public class CareerTests
     {
         Play.Start();
         Play.EnterCareerLevel();
-        PlaceBus(8, Host.Find("TrafficCar1").transform.position.z + 15, 180);   // head-on in its lane
+        Play.PlaceBus(8, Host.Find("TrafficCar1").transform.position.z + 15, 180);   // head-on in its lane
         Play.Do("press Throttle", "wait 3", "release Throttle");
         Assert.Equal("-50 Crashed", Play.Text("StatusReward"));
         Assert.Equal(-50, Money);
@@ -184,7 +176,7 @@ public class CareerTests
         var light = Play.Find<TrafficSystemTrafficLight>("TrafficLight");
         light.m_status = TrafficSystemTrafficLight.Status.RED;
         light.redTime = 100;
-        PlaceBus(0, 40, 0);
+        Play.PlaceBus(0, 40, 0);
         Play.Do("press Throttle", "wait 2", "release Throttle");
         Assert.Equal("-25 Passed on Red", Play.Text("StatusReward"));
         Assert.Equal(-75, Money);

@@ -44,6 +44,14 @@ public static class Play
         if (Host.Find("OK") != null) Do("click OK");
     }
 
+    // Puts the bus at rest at (x, 0, z) facing the given heading, as a respawn there would.
+    public static void PlaceBus(float x, float z, float heading)
+    {
+        Host.Find("Bus1").transform.position = new Vector3(x, 0, z);
+        Host.Find("Bus1").transform.eulerAngles = new Vector3(0, heading, 0);
+        Do("click Respawn");
+    }
+
     public static void WaitFor(string name, float seconds = 20)
     {
         for (float t = 0; t < seconds && Host.Find(name) == null; t += 0.1f) Do("wait 0.1");

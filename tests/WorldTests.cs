@@ -30,8 +30,8 @@ public class WorldTests
         var light = Obj("TrafficLight").GetComponent<TrafficSystemTrafficLight>();
         light.m_status = TrafficSystemTrafficLight.Status.RED;
         light.redTime = 100;
-        Obj("Bus1").transform.position = new Vector3(0, 0, 40);
-        Play.Do("click Respawn", "press Throttle", "wait 2", "release Throttle");
+        Play.PlaceBus(0, 40, 0);
+        Play.Do("press Throttle", "wait 2", "release Throttle");
         Assert.Equal("-25 Passed on Red", Play.Text("StatusReward"));
         Play.Do("wait 180");
         Assert.Equal("You won " + Diamonds + " coins", Play.Text("ArcadeResult"));
