@@ -257,7 +257,7 @@ public static partial class Scenes
         return zone;
     }
 
-    // The editor tool object of job 21 and the CarResources asset it loads (template car kept in the prefab holder).
+    // The car setup editor tool object and the CarResources asset it loads (template car kept in the prefab holder).
     static void BuildCarSetup()
     {
         var t = Obj("CarTemplate", prefabs.transform);

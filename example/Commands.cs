@@ -1,4 +1,4 @@
-// The typed commands of the start program (GAPS §4): each runs one command, then one frame, and returns what it printed.
+// The typed commands of the start program: each runs one command, then one frame, and returns what it printed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

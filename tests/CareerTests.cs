@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-10 (driving, career stations, level complete, penalties and losing, pause) and the rules they rest on.
+// Driving, career stations, level complete, penalties and losing, pause, and the rules they rest on.
 public class CareerTests
 {
     static GameObject Bus => Host.Find("Bus1");

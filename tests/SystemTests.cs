@@ -8,7 +8,7 @@ public class SystemTests
     static PersistentObjectData Saved { get { return DataManager.Instance.persistentObject; } }
     static ItemButtonStore Item(int i) { return Play.Find<ItemButtonStore>("StoreItem_" + i); }
 
-    // Job 16: settings.
+    // Settings.
     [Fact]
     public void SettingsSetVolumesSteeringSideSensitivityAndResetProgress()
     {
@@ -31,7 +31,7 @@ public class SystemTests
         Assert.Equal(0, Host.ExceptionCount);
     }
 
-    // Job 17: the radio and pausing all sound.
+    // The radio and pausing all sound.
     [Fact]
     public void RadioCyclesTracksAndPauseSilencesBothCategories()
     {
@@ -52,7 +52,7 @@ public class SystemTests
         Assert.Equal(0, Host.ExceptionCount);
     }
 
-    // Job 18: the store as a player sees it.
+    // The store as a player sees it.
     [Fact]
     public void StoreListsPacksAtDefaultPricesAndAnUnpaidPurchaseFails()
     {
@@ -131,7 +131,7 @@ public class SystemTests
         Assert.True(menu.activeSelf && !ui.exitPanel.activeSelf);
     }
 
-    // Job 20: native pop-ups act on the answer given.
+    // Native pop-ups act on the answer given.
     [Fact]
     public void NativeMessageDialogAndPreloaderActOnTheAnswer()
     {
