@@ -10,7 +10,7 @@ public class ArcadeButtonScript : MonoBehaviour {
 
     public Text statusUpdate;
 
-    internal bool isLocked
+    internal bool isUnlocked
     {
         get
         {
@@ -26,7 +26,7 @@ public class ArcadeButtonScript : MonoBehaviour {
     public void ToggleStatus()
     {
         // Update Status
-        lockedStatus.SetActive(!isLocked);
+        lockedStatus.SetActive(!isUnlocked);
         // Arcade unlocks after 7 completed levels, e.g. 4 done shows 3 to go.
         int val = 7 - DataManager.Instance.NumberOfCompletedLevels;
         if (val > 0)
@@ -37,7 +37,7 @@ public class ArcadeButtonScript : MonoBehaviour {
         {
             DataManager.Instance.UnlockArcade();     
             // Re-read after unlocking so the lock hides in the same call.
-            lockedStatus.SetActive(!isLocked);
+            lockedStatus.SetActive(!isUnlocked);
         }
     }
 }

@@ -95,7 +95,7 @@ public class CarCollider : MonoBehaviour {
 
 	void LateUpdate(){
 		if (isBusStation && !isStationAwarded) {
-			float distToPark1 = Vector3.Distance (transform.position, GameHud.Instance.currentLevel.currentSpot.transform.position);
+			float distToPark = Vector3.Distance (transform.position, GameHud.Instance.currentLevel.currentSpot.transform.position);
 			// Absolute yaw difference to the spot, shortest way, from 0 to 180 degrees.
 			float rotDifference = Mathf.Abs (Mathf.DeltaAngle (transform.eulerAngles.y, GameHud.Instance.currentLevel.currentSpot.transform.eulerAngles.y));
 			// Only degrees beyond MAX_ROTATION_TO_PARK count, capped at 5, e.g. 8 degrees off
@@ -106,7 +106,7 @@ public class CarCollider : MonoBehaviour {
 
 			// Parks within MAX_DISTANCE_TO_PARK of the spot and under 10 degrees off its heading.
 			// isParking latches true and is only cleared after the station is awarded and left.
-			if (distToPark1 < MAX_DISTANCE_TO_PARK && angularDif < MAX_ROTATION_TO_PARK && !isParking && velocityValid) {
+			if (distToPark < MAX_DISTANCE_TO_PARK && angularDif < MAX_ROTATION_TO_PARK && !isParking && velocityValid) {
 				isParking = true;
 				GameHud.Instance.currentLevel.isParking = true;
 			}

@@ -31,8 +31,8 @@ public class CarSkinMaterial : MonoBehaviour {
 	}
 
 	public void setMaterial(int index){
-		foreach (GameObjectMaterial gameObject in objects) {
-			gameObject.setMaterial (index);
+		foreach (GameObjectMaterial objectMaterial in objects) {
+			objectMaterial.setMaterial (index);
 		}
 
 		// Spot light is shown only for index 2.

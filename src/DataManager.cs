@@ -8,7 +8,7 @@ public class DataManager : BaseDataManager
 	/// </summary>
 	public const int globalMaxPacks=4;
 	public const int levelsPerPack=8;
-	public const int globablTotalLevels= 32;
+	public const int globalTotalLevels= 32;
 	public GameType currentGameType;
 	internal bool isMenuActive=false;
 	internal bool isMoreGamesActive;

@@ -22,7 +22,7 @@ public class GameController : CustomUnitySingleton<GameController>
 
 	protected override void Start ()
 	{
-			mUpdate ();
+			UpdateControls ();
 	}
 	void Update(){
 		// Hands this frame's controls to the bus being driven.
@@ -34,7 +34,7 @@ public class GameController : CustomUnitySingleton<GameController>
 		vehicle.handbrakeInput = handBrake;
 		}
 	}
-	public void mUpdate(){
+	public void UpdateControls(){
 		// Control visibility changes only once the persistent data manager exists.
 		if(CustomUnitySingletonPersistent<BaseDataManager>.hasInstance){
 		leftControls [0].SetActive (DataManager.Instance.persistentObject.steerPosition == 0);
@@ -65,7 +65,7 @@ public class GameController : CustomUnitySingleton<GameController>
 				item.SetActive (false);
 		}	
 		}else{
-			mUpdate ();
+			UpdateControls ();
 		}
 	}
 

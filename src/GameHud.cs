@@ -55,7 +55,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 	public Button boardButton;
 
 	public GameObject tutorialPanel;
-	private bool tutorialone;
+	private bool tutorialDone;
 
 	internal LevelClass currentLevel;
 
@@ -92,7 +92,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 		CustomUnitySingleton<UserInterface>.Instance.setBasePanel (hudPanel);
 		garageObject.SetActive (false);
 		gameContainer.SetActive (true);
-		tutorialone = dataManager.persistentObject.showCompleteTutorial;
+		tutorialDone = dataManager.persistentObject.showCompleteTutorial;
 
 		if (dataManager.currentGameType == GameType.Career) {
 			CustomUnitySingleton<WeatherManager>.Instance.CarrerWeather ();
@@ -119,18 +119,18 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 	/// only once.
 	/// </summary>
 	internal void ShowTutorial () {
-		if (!tutorialone) {
+		if (!tutorialDone) {
 			CustomUnitySingleton<UserInterface>.Instance.goToPanel (tutorialPanel);
 		}
 		else {
-			mUpdate ();
+			StartLevel ();
 		}
 	}
 
 	public void endTutorial () {
 		CustomUnitySingleton<UserInterface>.Instance.backToPanel ();
 		dataManager.persistentObject.showCompleteTutorial = true;
-		mUpdate ();
+		StartLevel ();
 	}
 
 	public void ShowInterstitial () {
@@ -150,7 +150,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 		if (hasGameRestarted) {
 			ShowInterstitial ();
 			ResetPlayer ();
-			mUpdate ();
+			StartLevel ();
 			hasGameRestarted = false;
 		}
 	}
@@ -259,7 +259,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 					// Either animation's callback clears boarding, which lets closeToPark show the
 					// board button again.
 					passengerManagement.PassengerAnimation(true, () => {
-						currentLevel.busStations[currentLevel.currentSpotIndex].allAbourd = true;
+						currentLevel.busStations[currentLevel.currentSpotIndex].allAboard = true;
 						currentLevel.busStations[currentLevel.currentSpotIndex].ResetPassengersPosition ();
 						boarding = false;
 					});
@@ -349,7 +349,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 
 	/// <summary>
 	/// The first press opens the doors. Later presses close them only once the boarding animation
-	/// has set allAbourd; until then they do nothing.
+	/// has set allAboard; until then they do nothing.
 	/// </summary>
 	public void BoardPassengers () {
 		player.GetComponent<RigidbodyPause> ().pause = true;
@@ -365,7 +365,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 			boardButton.GetComponent<BoardButton> ().toggle = false;
 		}
 		else {
-			if (currentLevel.busStations [currentLevel.currentSpotIndex].allAbourd) {
+			if (currentLevel.busStations [currentLevel.currentSpotIndex].allAboard) {
 				CloseDoors (null);
 				gameStatus.gameObject.SetActive (true);
 				boardButton.GetComponent<BoardButton> ().toggle = true;
@@ -529,7 +529,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 	/// Picks the level by game type, before initialize is called on it. For any other type the
 	/// previous currentLevel stays.
 	/// </summary>
-	private void mUpdate () {
+	private void StartLevel () {
 		Time.timeScale = 1f;
 		levelTime = 0f;
 		print (Time.timeScale + " Time.timeScale");

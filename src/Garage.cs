@@ -172,12 +172,12 @@ public class Garage : CustomUnitySingleton<Garage>
         UserInterface.Instance.audioListener.enabled = true;
         menuPanel.setVisible(true);
         garageObject.SetActive(true);
-        // maxCars must be set before mUpdate, because defaultCars and the right-button state are
+        // maxCars must be set before UpdateGarage, because defaultCars and the right-button state are
         // derived from it.
         maxCars = carsArray.Length - 1;
         // The garage always opens on the first car, replacing the saved selection.
         carIndex = 0;
-        mUpdate();
+        UpdateGarage();
     }
 
     void OnDisable()
@@ -209,7 +209,7 @@ public class Garage : CustomUnitySingleton<Garage>
         {
             carIndex--;
         }
-        mUpdate();
+        UpdateGarage();
     }
 
     public void colorCycle(bool forward = true)
@@ -224,7 +224,7 @@ public class Garage : CustomUnitySingleton<Garage>
             {
                 carProperties.PreviousColor();
             }
-        mUpdate();
+        UpdateGarage();
     }
 
     private void LateUpdate()
@@ -262,7 +262,7 @@ public class Garage : CustomUnitySingleton<Garage>
 
     }
 
-    void mUpdate()
+    void UpdateGarage()
     {
         SetCar();
         // For example, 9 cars (maxCars 8) with 3 locked gives defaultCars 5. This must run before
@@ -289,7 +289,7 @@ public class Garage : CustomUnitySingleton<Garage>
             {
                 Debug.Log(e.Message);
             }
-            mUpdate();
+            UpdateGarage();
         }
         else
         {
@@ -303,7 +303,7 @@ public class Garage : CustomUnitySingleton<Garage>
         {
             DataManager.Instance.persistentObject.diamonds -= carColorPrice;
             DataManager.Instance.buyNewColor(carIndex, colorIndex);
-            mUpdate();
+            UpdateGarage();
         }
         else
         {

@@ -116,12 +116,12 @@ public class LevelClass : MonoBehaviour{
 
     public void NewRandomNo (System.Action callback)
     {
-        int tmpCurrentSpotIndex = currentSpotIndex;
+        int previousSpotIndex = currentSpotIndex;
         // The int Random.Range excludes its upper bound, so the last station is never drawn
         // directly; a repeat moves one up, e.g. 5 stations, current 2, draw 2 gives 3.
         currentSpotIndex = Random.Range (0, busStations.Length - 1);
         print (currentSpotIndex + "CurrentSpotIndex");
-        if (currentSpotIndex == tmpCurrentSpotIndex && currentSpotIndex != busStations.Length - 1) {
+        if (currentSpotIndex == previousSpotIndex && currentSpotIndex != busStations.Length - 1) {
             currentSpotIndex++;
         }
         callback.Invoke ();

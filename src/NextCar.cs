@@ -23,24 +23,24 @@ public class NextCar : MonoBehaviour
 
     }
 
-    private int i;
+    private int index;
 
     /// <summary>
     /// Hides every car, then shows car 0; an empty array throws at that line.
     /// </summary>
     void Start()
     {
-        i = 0;
+        index = 0;
         
-        while (i <= cars.Length - 1)
+        while (index <= cars.Length - 1)
         {
-            cars[i].gameObject.SetActive(false);
-            i++;
+            cars[index].gameObject.SetActive(false);
+            index++;
 
         }
         cars[0].gameObject.SetActive(true);
 
-        i = 0;
+        index = 0;
     }
 
     void Update()
@@ -49,17 +49,17 @@ public class NextCar : MonoBehaviour
 
     void SelectNext()
     {
-		cars[i].gameObject.SetActive(false);
+		cars[index].gameObject.SetActive(false);
 
-		if (i == cars.Length-1) {
+		if (index == cars.Length-1) {
 
-			i = 0;
+			index = 0;
 		
 		} else {
-			i++;
+			index++;
 		}
 
-		cars[i].gameObject.SetActive(true);
+		cars[index].gameObject.SetActive(true);
     }
 
     public void clickStart()

@@ -66,7 +66,7 @@ public class Settings : MonoBehaviour
             // The game controller is refreshed only when it exists, so this works from menus too.
             if(CustomUnitySingleton<GameController>.hasInstance)
             {
-                CustomUnitySingleton<GameController>.Instance.mUpdate();
+                CustomUnitySingleton<GameController>.Instance.UpdateControls();
             }
         }
     }

@@ -23,9 +23,9 @@ public class StationSpot : MonoBehaviour{
 
 	public float time;
 	/// <summary>
-	/// All aborad.
+	/// All aboard.
 	/// </summary>
-	internal bool allAbourd = false;
+	internal bool allAboard = false;
 	/// <summary>
 	/// The passengers.
 	/// </summary>

@@ -38,12 +38,12 @@ public class StorePanel : MonoBehaviour
             }
             else
             {
-                UM_InAppProduct price = UM_InAppPurchaseManager.Instance.GetProductById(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondsPacksName(i - 1));
-                if (price != null)
-                    print("Item " + CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondsPacksName(i - 1) + " price: " + price.LocalizedPrice + " / " + price.ActualPrice + " / " + price.CurrencyCode);
+                UM_InAppProduct product = UM_InAppPurchaseManager.Instance.GetProductById(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondsPacksName(i - 1));
+                if (product != null)
+                    print("Item " + CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondsPacksName(i - 1) + " price: " + product.LocalizedPrice + " / " + product.ActualPrice + " / " + product.CurrencyCode);
                 // If the store returns no product or an empty localized price, the configured
                 // default price is shown instead.
-                string priceText = (price == null) || string.IsNullOrEmpty(price.LocalizedPrice) ? CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks[i - 1].defaultPrice + " $" : price.LocalizedPrice;
+                string priceText = (product == null) || string.IsNullOrEmpty(product.LocalizedPrice) ? CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks[i - 1].defaultPrice + " $" : product.LocalizedPrice;
                 buttonsDiamondsTable.elementsList[i].GetComponent<ItemButtonStore>().setButton(CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.storeSettings.diamondPacks[i - 1].value + "x", priceText, i);
             }
             // The loop variable is copied so that each listener keeps its own slot index.

@@ -40,9 +40,9 @@ public class TrafficCollider : MonoBehaviour
     /// <summary>
     /// Only RED pauses and GREEN resumes; other states leave the car as it is.
     /// </summary>
-    internal void ProcessHasEnteredTrafficLightTrigger(TrafficSystemTrafficLight m_status)
+    internal void ProcessHasEnteredTrafficLightTrigger(TrafficSystemTrafficLight trafficLight)
     {
-        switch (m_status.m_status)
+        switch (trafficLight.m_status)
         {
             case TrafficSystemTrafficLight.Status.RED:
                 {

@@ -5,7 +5,7 @@ public class TrafficLightsPlayerCollider : MonoBehaviour {
 	/// <summary>
 	/// Hands the entered light to GameHud.CheckLights; this class keeps no state of its own.
 	/// </summary>
-	internal void ProcessHasEnteredTrafficLightTrigger(TrafficSystemTrafficLight m_status){
-		GameHud.Instance.CheckLights (m_status);
+	internal void ProcessHasEnteredTrafficLightTrigger(TrafficSystemTrafficLight trafficLight){
+		GameHud.Instance.CheckLights (trafficLight);
 	}
 }

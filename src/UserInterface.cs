@@ -32,7 +32,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 		/// Set by goToPanel so repeated calls are ignored; cleared by tween callbacks, by a
 		/// finished screen change, and at once when goToPanel has nothing to hide.
 		/// </summary>
-		bool interfaceLoked;
+		bool interfaceLocked;
 
 		Canvas _canvas;
 		public Canvas canvas {
@@ -77,7 +77,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 				currentScreen = (ScreenName)DataManager.Instance.defaultScreen;
 				
 				eventSystem = EventSystem.current;
-				interfaceLoked = false;
+				interfaceLocked = false;
 
 				
 		}
@@ -166,7 +166,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 						
 						transitionPanel.startTransition (()=> {
 								setTouchInput(true);
-								interfaceLoked = false;
+								interfaceLocked = false;
 
 								// The old screen is hidden before currentScreen changes, so the
 								// right object gets deactivated.
@@ -241,7 +241,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 						Utils.playTween(panelList [panelIndex], false, endAction: (a) =>
                         {
                             setTouchInput(true);
-						    interfaceLoked = false;
+						    interfaceLocked = false;
 						    panelList[panelIndex].SetActive(false);
 						    endAnim();
 						});                               
@@ -259,9 +259,9 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
         public void goToPanel(GameObject panel)
         {
             
-            if (!interfaceLoked)
+            if (!interfaceLocked)
             {
-                        interfaceLoked = true;
+                        interfaceLocked = true;
                         //LOG EVENT
                         try {
                             PersistentLocalSingleton<AnalyticsManager>.Instance.changeScreen ("NavigateToPanel", new Dictionary<string,object> () {
@@ -283,19 +283,19 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
                 if (panelList[panelIndex] == null)
                 {
                     // No hide animation to wait for, so the lock is cleared at once.
-                    interfaceLoked = false;
+                    interfaceLocked = false;
                     endAnim();
                 }
                 else {
                     // Asking for the panel that is already on top does nothing but clear the lock.
-                    interfaceLoked = panel != panelList[panelIndex];
+                    interfaceLocked = panel != panelList[panelIndex];
                     if (panel != panelList[panelIndex])
                     {
                         setTouchInput(false);
                         Utils.playTween(panelList[panelIndex], false, endAction: (a) =>
                         {
                             setTouchInput(true);
-                                interfaceLoked = false;
+                                interfaceLocked = false;
                             panelList[panelIndex].SetActive(false);
                             endAnim();
                         });
@@ -313,7 +313,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
                         setTouchInput(false);
                         Utils.playTween(panelList [panelIndex], false, endAction: (a) => {
                                 setTouchInput(true);
-                                interfaceLoked = false;
+                                interfaceLocked = false;
                                 panelList [panelIndex].SetActive(false);
                                
                                 panelList.RemoveAt(panelIndex);
@@ -344,7 +344,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
 			setTouchInput(false);
 			Utils.playTween (panelList [panelIndex], false, endAction: (a) => {
 				setTouchInput(true);
-				interfaceLoked = false;
+				interfaceLocked = false;
 				panelList [panelIndex].SetActive(false);
 				// Keeps only the base. For example, with panelIndex 3 this removes indices 1 to 3.
 				panelList.RemoveRange(1, panelIndex);
