@@ -50,16 +50,13 @@ public class CarCollider : MonoBehaviour {
 		// Only during the Game state, and only while this component is enabled.
 		if (this.enabled && GameHud.Instance.currentState == GameHud.ParkingState.Game) {
 
-			var velocity = collision.relativeVelocity;
-			float magnitude = velocity.magnitude;
-
 			if (collision.contacts.Length > 0) {
 				ContactPoint contact = collision.contacts [0];
 				// Wheel contacts, triggers and frail packages do not count as crashes.
 				if (!(contact.thisCollider is WheelCollider) && !contact.otherCollider.isTrigger && contact.otherCollider.gameObject.GetComponent<FrailPackage>() == null) {
 					// Crashes slower than MIN_VELOCITY_VALUE, 2 units per second relative, are not
 					// reported.
-					if (magnitude > MIN_VELOCITY_VALUE) { 
+					if (collision.relativeVelocity.magnitude > MIN_VELOCITY_VALUE) { 
 						GameHud.Instance.OnPlayerCollision ();
 					}
 					// A struck traffic car leaves its spline and falls under physics for 4
@@ -102,7 +99,7 @@ public class CarCollider : MonoBehaviour {
 			// gives 3.
 			float angularDif = Mathf.Clamp((rotDifference - MAX_ROTATION_TO_PARK), 0, MAX_ROTATION_TO_PARK);
 			// Speed is converted to km/h by 3.6; above 20 km/h parking is refused.
-			bool velocityValid = System.Math.Abs (GetComponent<EVP.VehicleController> ().speed * 3.6f) > 20f ? false : true;
+			bool velocityValid = System.Math.Abs (GetComponent<EVP.VehicleController> ().speed * 3.6f) <= 20f;
 
 			// Parks within MAX_DISTANCE_TO_PARK of the spot and under 10 degrees off its heading.
 			// isParking latches true and is only cleared after the station is awarded and left.

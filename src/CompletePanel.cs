@@ -9,10 +9,9 @@ public class CompletePanel : BaseUIButtonScript {
 	private void OnEnable(){
 
 		Reward ();
-		int tempCurrentLevelNormal = DataManager.Instance.currentLevelNormal + 1;
 		// Asks for a rating on every third level: currentLevelNormal 2 gives 3, which divides by
 		// 3.
-		if (DataManager.Instance.currentLevelNormal != 0 && tempCurrentLevelNormal % 3 == 0) {
+		if (DataManager.Instance.currentLevelNormal != 0 && (DataManager.Instance.currentLevelNormal + 1) % 3 == 0) {
 			PersistentLocalSingleton<MobileManager>.Instance.rateThisApp ();
 		}
 	}

@@ -27,8 +27,7 @@ public class FindComponent : MonoBehaviour
 		{
 			if (obj.GetComponent<WheelCollider>())
 			{
-				WheelCollider collider = obj.GetComponent<WheelCollider>();
-				collidersList.Add(collider);
+				collidersList.Add(obj.GetComponent<WheelCollider>());
 			}
 
 			for (int i = 0; i < obj.transform.childCount; i++)

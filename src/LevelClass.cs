@@ -133,8 +133,7 @@ public class LevelClass : MonoBehaviour{
     /// </summary>
     public void goNextSpot ()
     {
-        GameObject tmpGameObj = currentSpot.gameObject;
-        tmpGameObj.SetActive (false);
+        currentSpot.gameObject.SetActive (false);
         currentSpotIndex++;
         currentSpot.setFocus (true);
         isParking = false;

@@ -37,7 +37,7 @@ public class MobileManager : PersistentLocalSingleton<MobileManager>
     /// </summary>
     static void HandleNotification(string message, Dictionary<string, object> additionalData, bool isActive)
 	{
-		print(("The message sent is : " + message));        
+		print("The message sent is : " + message);        
         PersistentLocalSingleton<AnalyticsManager>.Instance.SendEventHit("RemoteNotificationClick",
             new Dictionary<string, object>() { { "Message", message } });
 	}

@@ -176,13 +176,13 @@ public class NewMinimap : CustomUnitySingleton<NewMinimap> {
             busStationBlips = new Transform[GameHud.Instance.currentLevel.busStations.Length];
             for (int i = 0; i < busStationBlips.Length; i++)
             {
-                busStationBlips[i] = Instantiate(busStationBlip) as Transform;
+                busStationBlips[i] = Instantiate(busStationBlip);
                 busStationBlips[i].transform.SetParent(gameObject.transform, false);
                 busStationBlips[i].GetComponent<MapBlip>().MyRectTransform = busStationBlips[i].GetComponent<RectTransform>();
                 busStationBlips[i].GetComponent<MapBlip>().target = GameHud.Instance.currentLevel.busStations[i].transform;
             }
 
-            playerBlip = Instantiate(mainBlip) as Transform;
+            playerBlip = Instantiate(mainBlip);
             playerBlip.transform.SetParent(gameObject.transform, false);
             playerBlip.GetComponent<MapBlip>().MyRectTransform = playerBlip.GetComponent<RectTransform>();
             playerBlip.GetComponent<MapBlip>().target = GameHud.Instance.player.transform;

@@ -172,12 +172,11 @@ public class NotificationHandler : MonoBehaviour
     {
         if (!mood)
         {
-            // The prefix ++ already writes the field, and the assignment stores that same value.
-            gameStatus.textObjects.passengersImage.index = gameStatus.textObjects.passengersImage.index < 2 ? ++gameStatus.textObjects.passengersImage.index : 2;
+            gameStatus.textObjects.passengersImage.index = gameStatus.textObjects.passengersImage.index < 2 ? gameStatus.textObjects.passengersImage.index + 1 : 2;
         }
         else
         {
-            gameStatus.textObjects.passengersImage.index = gameStatus.textObjects.passengersImage.index > 0 ? --gameStatus.textObjects.passengersImage.index : 0;
+            gameStatus.textObjects.passengersImage.index = gameStatus.textObjects.passengersImage.index > 0 ? gameStatus.textObjects.passengersImage.index - 1 : 0;
         }
         gameStatus.textObjects.passengersImage.Show(gameStatus.textObjects.passengersImage.index);  
     }

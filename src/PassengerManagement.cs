@@ -103,7 +103,7 @@ public static class PassengersUtils
     {
         // isIdle is cleared when the tween starts playing, so passengers inserted later stay idle
         // until their turn.
-        Tween tweenEnsembel = gObject.transform.DOMove(GameHud.Instance.player.GetComponent<VehicleViewConfig>().boardingPoints[0].position, 2.0f).SetEase(Ease.OutQuad).OnPlay(() => { gObject.GetComponent<Animator>().SetBool("isIdle", false); }).OnComplete(() =>
+        return gObject.transform.DOMove(GameHud.Instance.player.GetComponent<VehicleViewConfig>().boardingPoints[0].position, 2.0f).SetEase(Ease.OutQuad).OnPlay(() => { gObject.GetComponent<Animator>().SetBool("isIdle", false); }).OnComplete(() =>
           { gObject.transform.DOMove(GameHud.Instance.player.GetComponent<VehicleViewConfig>().boardingPoints[1].position, 1.0f).SetEase(Ease.InQuad).OnComplete(() =>
           {
               gObject.SetActive(false);
@@ -113,15 +113,13 @@ public static class PassengersUtils
                 endAction();
             }
           }); });
-
-        return tweenEnsembel;
     }
 
     public static Tween GetDown(this GameObject gObject, System.Action endAction = null)
     {
         // Shown before moving, since GetUp ends with the object deactivated.
         Utils.setVisible(gObject, true);
-        Tween tweenEnsembel = gObject.transform.DOMove(GameHud.Instance.player.GetComponent<VehicleViewConfig>().deboardingPoints[0].position, 1.0f).SetEase(Ease.OutQuad).OnPlay(() => { gObject.GetComponent<Animator>().SetBool("isIdle", false); }).OnComplete(() =>
+        return gObject.transform.DOMove(GameHud.Instance.player.GetComponent<VehicleViewConfig>().deboardingPoints[0].position, 1.0f).SetEase(Ease.OutQuad).OnPlay(() => { gObject.GetComponent<Animator>().SetBool("isIdle", false); }).OnComplete(() =>
             { gObject.transform.DOMove(GameHud.Instance.player.GetComponent<VehicleViewConfig>().deboardingPoints[1].position, 2.0f).SetEase(Ease.InQuad).OnComplete(() =>
             {
                 gObject.SetActive(false);
@@ -131,7 +129,5 @@ public static class PassengersUtils
                     endAction();
                 }
             }); });
-
-        return tweenEnsembel;
     }
 }

@@ -26,8 +26,7 @@ public class SetAllCars : MonoBehaviour
     {
         // Loads from a Resources folder. The result is null when no asset of this type is named
         // CarResources.
-        LoadCarResourcesAsset carResources = (LoadCarResourcesAsset)Resources.Load("CarResources", typeof(LoadCarResourcesAsset));
-        CarResources = carResources;
+        CarResources = (LoadCarResourcesAsset)Resources.Load("CarResources", typeof(LoadCarResourcesAsset));
         
     }
     #endregion
@@ -109,23 +108,20 @@ public class SetAllCars : MonoBehaviour
         {
             if (obj.GetComponent<VehicleController>())
             {
-                VehicleController vehicleController = obj.GetComponent<VehicleController>();
                 vehicleList.Add(obj);
-                vehicleControllerList.Add(vehicleController);               
+                vehicleControllerList.Add(obj.GetComponent<VehicleController>());               
             }
 
             if (obj.GetComponent<RiggCar>())
             {
-                RiggCar riggCar = obj.GetComponent<RiggCar>();
-                carRigging.Add(riggCar);
+                carRigging.Add(obj.GetComponent<RiggCar>());
             }
         }
           
   
         for (int i = 0; i < obj.transform.childCount; i++)
         {
-            Transform child;
-            child = obj.transform.GetChild(i).transform;
+            Transform child = obj.transform.GetChild(i);
             if (child.gameObject)
                 FindCarsRecursively(setCars, child.gameObject);
         }
@@ -190,41 +186,28 @@ public class SetAllCars : MonoBehaviour
             VehicleController vehicleController = vehicleList[i].GetComponent<VehicleController>();
             // Each car gets a fraction i/count of the way from min to max, in hierarchy order.
             // With 4 cars the fractions are 0, 0.25, 0.5 and 0.75.
-            float percentage = (float)i/(float)vehicleList.Count;
-            float lerpedValue = 0;
+            float percentage = (float)i/vehicleList.Count;
             switch (carType)
             {
                 case CarType.Speed:                   
                     // Because the fraction stays within 0 to 1, the unclamped lerp gives the same
                     // result as Lerp here.
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.speedValues.minSpeed, CarResources.speedValues.maxSpeed, percentage);
-                    vehicleController.maxSpeedForward = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.speedValues.minSteerAngle, CarResources.speedValues.maxSteerAngle, percentage);
-                    vehicleController.maxSteerAngle = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.speedValues.minDriveForce, CarResources.speedValues.maxDriveForce, percentage);
+                    vehicleController.maxSpeedForward = Mathf.LerpUnclamped(CarResources.speedValues.minSpeed, CarResources.speedValues.maxSpeed, percentage);
+                    vehicleController.maxSteerAngle = Mathf.LerpUnclamped(CarResources.speedValues.minSteerAngle, CarResources.speedValues.maxSteerAngle, percentage);
                     // Brake force is deliberately set to the same value as drive force.
-                    vehicleController.maxDriveForce = lerpedValue; vehicleController.maxBrakeForce = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.speedValues.minSpeedReverse, CarResources.speedValues.maxSpeedReverse, percentage);
-                    vehicleController.maxSpeedReverse = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.speedValues.minTireFriction, CarResources.speedValues.maxTireFriction, percentage);
-                    vehicleController.tireFriction = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.speedValues.minGrip, CarResources.speedValues.maxGrip, percentage);
-                    vehicleController.defaultGroundGrip = lerpedValue;
+                    vehicleController.maxDriveForce = vehicleController.maxBrakeForce = Mathf.LerpUnclamped(CarResources.speedValues.minDriveForce, CarResources.speedValues.maxDriveForce, percentage);
+                    vehicleController.maxSpeedReverse = Mathf.LerpUnclamped(CarResources.speedValues.minSpeedReverse, CarResources.speedValues.maxSpeedReverse, percentage);
+                    vehicleController.tireFriction = Mathf.LerpUnclamped(CarResources.speedValues.minTireFriction, CarResources.speedValues.maxTireFriction, percentage);
+                    vehicleController.defaultGroundGrip = Mathf.LerpUnclamped(CarResources.speedValues.minGrip, CarResources.speedValues.maxGrip, percentage);
 
                     break;
                 case CarType.Truck:
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.truckValues.minSpeed, CarResources.truckValues.maxSpeed, percentage);
-                    vehicleController.maxSpeedForward = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.truckValues.minSteerAngle, CarResources.truckValues.maxSteerAngle, percentage);
-                    vehicleController.maxSteerAngle = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.truckValues.minDriveForce, CarResources.truckValues.maxDriveForce, percentage);
-                    vehicleController.maxDriveForce = lerpedValue; vehicleController.maxBrakeForce = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.truckValues.minSpeedReverse, CarResources.truckValues.maxSpeedReverse, percentage);
-                    vehicleController.maxSpeedReverse = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.truckValues.minTireFriction, CarResources.truckValues.maxTireFriction, percentage);
-                    vehicleController.tireFriction = lerpedValue;
-                    lerpedValue = Mathf.LerpUnclamped(CarResources.truckValues.minGrip, CarResources.truckValues.maxGrip, percentage);
-                    vehicleController.defaultGroundGrip = lerpedValue;
+                    vehicleController.maxSpeedForward = Mathf.LerpUnclamped(CarResources.truckValues.minSpeed, CarResources.truckValues.maxSpeed, percentage);
+                    vehicleController.maxSteerAngle = Mathf.LerpUnclamped(CarResources.truckValues.minSteerAngle, CarResources.truckValues.maxSteerAngle, percentage);
+                    vehicleController.maxDriveForce = vehicleController.maxBrakeForce = Mathf.LerpUnclamped(CarResources.truckValues.minDriveForce, CarResources.truckValues.maxDriveForce, percentage);
+                    vehicleController.maxSpeedReverse = Mathf.LerpUnclamped(CarResources.truckValues.minSpeedReverse, CarResources.truckValues.maxSpeedReverse, percentage);
+                    vehicleController.tireFriction = Mathf.LerpUnclamped(CarResources.truckValues.minTireFriction, CarResources.truckValues.maxTireFriction, percentage);
+                    vehicleController.defaultGroundGrip = Mathf.LerpUnclamped(CarResources.truckValues.minGrip, CarResources.truckValues.maxGrip, percentage);
                     break;
             }
            
