@@ -18,7 +18,7 @@ public class DataManager : BaseDataManager
 	internal int currentPack;
 	internal int currentLevel;
 
-	internal int maxPacks = 4;
+	internal int maxPacks = globalMaxPacks;
 	internal int[] weather = new int[2] {0,1};
 
 	public PersistentObjectData persistentObject { get {return base.persistentObject as PersistentObjectData;} }
@@ -163,8 +163,8 @@ public void AwardMoney(bool type, int amount){
 	}
 
 public int getLevelNormal(int i){
-		// Same flattening as currentLevelNormal, with 8 written directly.
-		return currentPack * 8 + i;
+		// Same flattening as currentLevelNormal.
+		return currentPack * levelsPerPack + i;
 		}
 
 	public bool isLastLevel {

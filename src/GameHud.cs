@@ -83,7 +83,7 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 
 	private bool hasRunOutOfTime;
 
-	internal float notificationDuration = 2f, brakeTimer = 1f;
+	internal float notificationDuration = NotificationHandler.NOTIFICATIONDURATION, brakeTimer = NotificationHandler.BRAKETIMER;
 
 	internal bool isFirstStation = true;
 
@@ -406,11 +406,11 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 
 	public void ResetNeedle () {
 		// The needle goes back to green only after the full second has come back.
-		if (brakeTimer < 1f) {
+		if (brakeTimer < NotificationHandler.BRAKETIMER) {
 			brakeTimer += Time.deltaTime;
 		}
 		else {
-			brakeTimer = 1f;
+			brakeTimer = NotificationHandler.BRAKETIMER;
 			needleIndicator.transform.DOScaleX (.05f, 1.5f);
 			needleIndicator.GetComponent<Image> ().DOColor (Color.green, 1.5f);
 		}

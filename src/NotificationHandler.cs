@@ -59,13 +59,13 @@ public class NotificationHandler : MonoBehaviour
             gameStatus.textObjects.statusReward.transform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), 2.0f)
             .OnComplete(() =>
             {
-                gameStatus.textObjects.statusReward.transform.localScale = new Vector3(1, 1, 1);
+                gameStatus.textObjects.statusReward.transform.localScale = Vector3.one;
             });
 
             // The fade lasts 3 s, but the object is hidden and its scale reset at 2 s.
             gameStatus.textObjects.statusReward.DOFade(0, 3.0f);
             // A throwaway 0→2 tween used as a 2-second timer that unlocks the next notification.
-            DOTween.To(() => timer, x => timer = x, 2.0f, 2.0f)
+            DOTween.To(() => timer, x => timer = x, NOTIFICATIONDURATION, NOTIFICATIONDURATION)
             .OnComplete(() =>
             {
                 isNotificationShown = false;
@@ -133,7 +133,7 @@ public class NotificationHandler : MonoBehaviour
     public void SetNotification(bool type, int amount, string reason = null, System.Action callback = null)
     {
         // Red text for a deduction, green for a reward.
-        gameStatus.textObjects.statusReward.color = !type ? new Color(1, 0, 0, 1) : new Color(0, 1, 0, 1);
+        gameStatus.textObjects.statusReward.color = !type ? Color.red : Color.green;
 
         // Mood changes only with passengers on board.
         if (game.player.GetComponent<BusControls>().boardedPassengers > 0)
