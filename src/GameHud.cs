@@ -416,9 +416,9 @@ public class GameHud : CustomUnitySingleton<GameHud> {
 		}
 	}
 
-	public void CheckLights (TrafficSystemTrafficLight a_trafficLight) {
+	public void CheckLights (TrafficSystemTrafficLight trafficLight) {
 		notificationHandler.ShowNotification (() => {
-			notificationHandler.LightsNotification (a_trafficLight);
+			notificationHandler.LightsNotification (trafficLight);
 		});
 	}
 

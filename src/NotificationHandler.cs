@@ -78,10 +78,10 @@ public class NotificationHandler : MonoBehaviour
     /// <summary>
     /// Only GREEN and RED give a notification; other states do nothing.
     /// </summary>
-    public void LightsNotification(TrafficSystemTrafficLight a_trafficLight)
+    public void LightsNotification(TrafficSystemTrafficLight trafficLight)
     {
 
-        switch (a_trafficLight.m_status)
+        switch (trafficLight.m_status)
         {
             case TrafficSystemTrafficLight.Status.GREEN:
                 {
