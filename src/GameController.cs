@@ -115,7 +115,7 @@ public class GameController : CustomUnitySingleton<GameController>
 			bool ax = false;
 			foreach (var item in nosButtons) {
 				// Any pressed entry in nosButtons makes the result true.
-				ax = item.isPressed? true: ax;
+				ax = ax || item.isPressed;
 				}
 			return ax;
 		}

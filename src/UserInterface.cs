@@ -287,8 +287,6 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
                     endAnim();
                 }
                 else {
-                    // Asking for the panel that is already on top does nothing but clear the lock.
-                    interfaceLocked = panel != panelList[panelIndex];
                     if (panel != panelList[panelIndex])
                     {
                         setTouchInput(false);
@@ -299,6 +297,11 @@ public class UserInterface : CustomUnitySingleton<UserInterface> {
                             panelList[panelIndex].SetActive(false);
                             endAnim();
                         });
+                    }
+                    else
+                    {
+                        // Asking for the panel that is already on top does nothing but clear the lock.
+                        interfaceLocked = false;
                     }
                 }
                 
